@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class ShowFPS : MonoBehaviour
+{
+	public float f_UpdateInterval = 0.5F;
+	private float f_LastInterval;
+	private int i_Frames = 0;
+	private float f_Fps;
+	
+	private GUIStyle ss;
+
+	void Start() {
+	
+		Application.targetFrameRate = 60;
+		f_LastInterval = Time.realtimeSinceStartup;
+		i_Frames = 0;
+
+		ss= new GUIStyle ();
+		ss.fontSize = 30;
+		ss.normal.textColor = Color.red;
+	}
+
+	void OnGUI(){
+
+		GUI.Label (new Rect (0, 100, 500, 500), "FPS:" + f_Fps.ToString("f2"), ss);
+		
+	}
+
+	void Update() {
+		++i_Frames;
+		if (Time.realtimeSinceStartup > f_LastInterval + f_UpdateInterval) {
+			f_Fps = i_Frames / (Time.realtimeSinceStartup - f_LastInterval);
+			i_Frames = 0;
+			f_LastInterval = Time.realtimeSinceStartup;
+		}
+	}
+}
