@@ -120,7 +120,7 @@ public class ActionController : MonoBehaviour
         Sequence mainInActionSequence = DOTween.Sequence();
 
         RectTransform TitleBombTrans = TitleBomb.transform as RectTransform;
-        if (CalvoRo.GetLanguage() == Language.CHINESE)
+        if (CalvoRo.GetLanguage() == LanguageType.zh)
         {
             TitleBomb.transform.DOScale(0.72f, 0);
             TitleBombTrans.DOAnchorPos(new Vector2(28.8f, 81.8f), 0);
@@ -174,7 +174,7 @@ public class ActionController : MonoBehaviour
         Sequence mainOutActionSequence = DOTween.Sequence();
 
         RectTransform TitleBombTrans = TitleBomb.transform as RectTransform;
-        if (CalvoRo.GetLanguage() == Language.CHINESE)
+        if (CalvoRo.GetLanguage() == LanguageType.zh)
         {
             mainOutActionSequence.Insert(0.3f, TitleBombTrans.DOAnchorPosY(124.3f, 0.25f).SetEase(Ease.Linear));
         }
@@ -1200,7 +1200,7 @@ public class ActionController : MonoBehaviour
         Sequence mainInActionSequence = DOTween.Sequence();
 
         RectTransform TitleBombTrans = TitleBomb.transform as RectTransform;
-        if (CalvoRo.GetLanguage() == Language.CHINESE)
+        if (CalvoRo.GetLanguage() == LanguageType.zh)
         {
             TitleBomb.transform.DOScale(0.72f, 0);
             TitleBombTrans.DOAnchorPos(new Vector2(28.8f, 81.8f), 0);
@@ -1217,7 +1217,7 @@ public class ActionController : MonoBehaviour
         Sequence mainOutActionSequence = DOTween.Sequence();
 
         RectTransform TitleBombTrans = TitleBomb.transform as RectTransform;
-        if (CalvoRo.GetLanguage() == Language.CHINESE)
+        if (CalvoRo.GetLanguage() == LanguageType.zh)
         {
             mainOutActionSequence.Insert(0.3f, TitleBombTrans.DOAnchorPosY(124.3f, 0.25f).SetEase(Ease.Linear));
         }

@@ -38,7 +38,7 @@ public class LanguageManager : MonoBehaviour
     public Sprite GetLanguageImage(string pngName)
     {
         string pngNameStr = string.Empty;
-        if (CalvoRo.GetLanguage() != Language.Chinese)
+        if (CalvoRo.GetLanguage() != LanguageType.zh)
         {
             pngNameStr = pngName + "_EN";
         }

@@ -17,7 +17,7 @@ public class LanguageTextConfig : MonoBehaviour {
     void Awake () {
         _instance = this;
 
-        if (CalvoRo.GetLanguage() != Language.Chinese)
+        if (CalvoRo.GetLanguage() != LanguageType.zh)
         {
             push_Message = "Get your free Gashapon!";
             unconnect_MainMessage = "Error";

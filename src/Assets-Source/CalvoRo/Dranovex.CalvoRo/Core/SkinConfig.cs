@@ -16,7 +16,7 @@ public class SkinConfig : MonoBehaviour {
         skinDes = new string[100];
         skinName = new string[100];
         skinHowToGet = new string[3];
-        if (Dranovex.CalvoRo.CalvoRo.GetLanguage() == CalvoRo.Language.chinese) {
+        if (Dranovex.CalvoRo.CalvoRo.GetLanguage() == Dranovex.CalvoRo.LanguageType.zh) {
             skinHowToGet[0] = "去登录来得到我！";
             skinHowToGet[1] = "去好友摇摇来得到我！";
             skinHowToGet[2] = "去挑战来得到我！";
