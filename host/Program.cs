@@ -83,6 +83,8 @@ public static class Program
                 Driver.Step();
                 break;
             case "platform":
+                if (!CalvoRoPlatform.Activity.Actions.Any(a => string.Equals(a, words[1], StringComparison.OrdinalIgnoreCase)))
+                    throw new ArgumentException("no platform action " + words[1] + "; they are " + string.Join(", ", CalvoRoPlatform.Activity.Actions));
                 Invoke(scene.Platform, words[1], words.Skip(2).ToArray());
                 Driver.Step();
                 break;
@@ -163,7 +165,10 @@ public static class Program
             + ", countdown " + TimeCountManager.Instance.timeCount.text + ", gashapon price " + TimeCountManager.Instance.currentBuySkinPrice);
         var panels = scene.Objects.Values.Where(OnScreen).Select(go => go.name);
         Console.WriteLine("panels on screen: " + string.Join(" ", panels));
-        //PLATFORM Console.WriteLine(scene.Platform.Describe());
+        var platform = scene.Platform;
+        Console.WriteLine("platform user " + platform.Current + ", open layers " + string.Join(" ", platform.OpenLayers)
+            + ", shown " + string.Join(" ", platform.ShownLayers) + ", ads " + string.Join(" ", platform.ShownAds) + ", games " + string.Join(" ", platform.VisitedGames));
+        Console.WriteLine("pushes " + (platform.DevicePushOn ? "on" : "off") + ": " + string.Join("; ", platform.Pushes) + ", shares " + string.Join(" ", platform.Shares));
         Console.WriteLine("banner " + (GoogleMobileAds.Api.AdService.BannerOnScreen ? "on screen" : "off") + ", interstitials shown " + GoogleMobileAds.Api.AdService.InterstitialsShown);
     }
 

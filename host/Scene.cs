@@ -211,6 +211,8 @@ public class Scene
         Script<ScaleAction>(Ui("freeMessage"));
         Script<EggMachineController>(Ui("getEggLayerMachine")).gameObject.AddComponent<Animator>();
         Script<MusicBtnManager>(Ui("musicBtn"));
+        foreach (var name in new[] { "resultLayerBestScoreIcon", "resultLayerBestScoreFX", "resultLayerBestScoreFX1" })
+            Ui(name).AddComponent<Animator>();
 
         var skins = Ui("SkinList");
         Script<SelectSkinTouchHandle>(skins);
