@@ -1,21 +1,16 @@
 using System;
-using System.Collections.Generic;
-using System.Text;
 using Dranovex.CalvoRo.SimpleJson;
 
 namespace Dranovex.CalvoRo
 {
     [Serializable]
-    public class RankingBetterAwardInfo
+    public class RankingBetterAwardInfo : RankAwardInfo
     {
-        public int rank;
-        public Dictionary<string, int> resources;
-
         public RankingBetterAwardInfo()
         {
         }
 
-        public static RankingBetterAwardInfo JsonToObject(string jsonStr)
+        public new static RankingBetterAwardInfo JsonToObject(string jsonStr)
         {
             RankingBetterAwardInfo target = null;
             bool succeed = SimpleJson.SimpleJson.TryDeserializeObject(jsonStr, out target);
@@ -24,26 +19,6 @@ namespace Dranovex.CalvoRo
                 return target;
             }
             return null;
-        }
-
-        public override string ToString()
-        {
-            StringBuilder sb = new StringBuilder();
-            sb.Append("rank:");
-            sb.Append(rank);
-            sb.Append("\nresources:");
-            if (resources != null)
-            {
-                List<string> keys = new List<string>(resources.Keys);
-                for (int i = 0; i < keys.Count; i++)
-                {
-                    sb.Append("\n");
-                    sb.Append(keys[i]);
-                    sb.Append("\n");
-                    sb.Append(resources[keys[i]]);
-                }
-            }
-            return sb.ToString();
         }
     }
 }

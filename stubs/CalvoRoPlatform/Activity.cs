@@ -109,7 +109,7 @@ namespace CalvoRoPlatform
 
         JObject AwardRowJson(int row, int rank)
         {
-            return new JObject { { "rank", rank }, { "resources", JObject.FromObject(AwardTable[row].Resources) } };
+            return new JObject { { "category", row + 1 }, { "rank", rank }, { "resources", JObject.FromObject(AwardTable[row].Resources) } };
         }
 
         JObject ChallengeJson(ChallengeRecord c)
