@@ -14,9 +14,6 @@ namespace GoogleMobileAds.Api
         /// <summary>An interstitial covers the screen (from Show until it closes at the next frame).</summary>
         public static bool InterstitialOnScreen;
 
-        /// <summary>While true, ad loads fail at the next frame (OnAdFailedToLoad, "No fill"); set by host/ or tests.</summary>
-        public static bool FailLoads;
-
         /// <summary>A loaded banner is shown (Show called, not hidden or destroyed since).</summary>
         public static bool BannerOnScreen
         {
@@ -94,7 +91,6 @@ namespace GoogleMobileAds.Api
             banners.Clear();
             InterstitialAd.DestroyAll();
             InterstitialsShown = 0;
-            FailLoads = false;
             InterstitialOnScreen = false;
         }
     }

@@ -8,9 +8,9 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        // Raised by the user's taps on the ad, which are not simulated.
+        // Never raised here: every load succeeds and the user's taps on the ad are not simulated.
 #pragma warning disable 67
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
@@ -40,14 +40,6 @@ namespace GoogleMobileAds.Api
             {
                 if (destroyed)
                 {
-                    return;
-                }
-                if (AdService.FailLoads)
-                {
-                    if (OnAdFailedToLoad != null)
-                    {
-                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                    }
                     return;
                 }
                 loaded = true;

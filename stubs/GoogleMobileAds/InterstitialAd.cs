@@ -10,11 +10,11 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
-        // Raised by the user's tap on the ad, which is not simulated.
+        // Never raised here: every load succeeds and the user's tap on the ad is not simulated.
 #pragma warning disable 67
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 #pragma warning restore 67
 
@@ -39,14 +39,6 @@ namespace GoogleMobileAds.Api
             {
                 if (destroyed)
                 {
-                    return;
-                }
-                if (AdService.FailLoads)
-                {
-                    if (OnAdFailedToLoad != null)
-                    {
-                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                    }
                     return;
                 }
                 loaded = true;
