@@ -56,6 +56,8 @@ public class Scene
         foreach (var type in new[] { typeof(TouchHandle), typeof(SelectSkinTouchHandle) })
             foreach (var field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
                 field.SetValue(null, null);
+        // ... and the SDK's count of open loading overlays starts at 0 again.
+        typeof(Dranovex.CalvoRo.CalvoRo).GetField("loadingOpenCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         UnityEngine.Random.InitState(seed);
         var scene = new Scene();
         scene.Platform = new Activity();
@@ -193,7 +195,8 @@ public class Scene
         Script<IAPManager>(managers);
         Script<AdmobManager>(managers);
         var audio = Root("AudioManager");
-        audio.AddComponent<AudioSource>().loop = true;
+        audio.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("Audio/BGM");
+        audio.GetComponent<AudioSource>().loop = true;
         Script<AudioManager>(audio);
 
         // The magnet: RotateManager turns, caps stick to it.

@@ -237,9 +237,6 @@ namespace UnityEngine
         [NonSerialized] double startedAt;
         [NonSerialized] double pausedAt;
 
-        // how many times Play was called (nothing is heard here)
-        [NonSerialized] public int playCount;
-
         public bool isPlaying
         {
             get
@@ -252,30 +249,11 @@ namespace UnityEngine
             }
         }
 
-        public float time
-        {
-            get
-            {
-                if (!playing || clip == null)
-                {
-                    return 0f;
-                }
-                double t = (paused ? pausedAt : World.time) - startedAt;
-                return clip.length > 0f && loop ? (float)(t % clip.length) : (float)Math.Min(t, clip.length);
-            }
-        }
-
         public void Play()
         {
             playing = true;
             paused = false;
             startedAt = World.time;
-            playCount++;
-        }
-
-        public void PlayOneShot(AudioClip c)
-        {
-            playCount++;
         }
 
         public void Stop()
