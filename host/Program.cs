@@ -66,6 +66,14 @@ public static class Program
                 Driver.PointerUp(Named(scene, words[1]));
                 Driver.Step();
                 break;
+            case "enter":
+                Driver.PointerEnter(Named(scene, words[1]));
+                Driver.Step();
+                break;
+            case "exit":
+                Driver.PointerExit(Named(scene, words[1]));
+                Driver.Step();
+                break;
             case "mouse":
                 Driver.SetMouse(new Vector3(Parse(words[1]), Parse(words[2]), 0));
                 Driver.Step();

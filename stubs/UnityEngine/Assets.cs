@@ -12,11 +12,6 @@ namespace UnityEngine
     {
         readonly byte[] m_Bytes;
 
-        public TextAsset(string text)
-        {
-            m_Bytes = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_Bytes = bytes;
@@ -31,11 +26,6 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
         public override string ToString()
         {
             return text;
@@ -45,9 +35,6 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public float length { get; internal set; }
-        public int frequency { get; internal set; }
-        public int channels { get; internal set; }
-        public int samples { get; internal set; }
 
         // reads the length from a RIFF/WAVE header (fmt and data chunks)
         internal static AudioClip FromWav(byte[] data, string name)
@@ -60,17 +47,13 @@ namespace UnityEngine
             }
             int pos = 12;
             int byteRate = 0;
-            int blockAlign = 1;
             while (pos + 8 <= data.Length)
             {
                 string id = Encoding.ASCII.GetString(data, pos, 4);
                 int size = BitConverter.ToInt32(data, pos + 4);
                 if (id == "fmt " && pos + 24 <= data.Length)
                 {
-                    clip.channels = BitConverter.ToInt16(data, pos + 10);
-                    clip.frequency = BitConverter.ToInt32(data, pos + 12);
                     byteRate = BitConverter.ToInt32(data, pos + 16);
-                    blockAlign = Math.Max((int)BitConverter.ToInt16(data, pos + 20), 1);
                 }
                 else if (id == "data")
                 {
@@ -78,7 +61,6 @@ namespace UnityEngine
                     if (byteRate > 0)
                     {
                         clip.length = (float)dataSize / byteRate;
-                        clip.samples = dataSize / blockAlign;
                     }
                     break;
                 }
@@ -90,20 +72,13 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7,
-        R16 = 9,
-        BGRA32 = 14
+        R16 = 9
     }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 
     public sealed class Texture2D : Texture
@@ -111,7 +86,6 @@ namespace UnityEngine
         Color32[] pixels;
         int m_Width;
         int m_Height;
-        public TextureFormat format;
 
         struct Color32
         {
@@ -124,7 +98,6 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            format = textureFormat;
             Resize(width, height);
         }
 
@@ -135,35 +108,14 @@ namespace UnityEngine
             pixels = new Color32[m_Width * m_Height];
         }
 
-        public override int width
+        public int width
         {
             get { return m_Width; }
-            set { }
         }
 
-        public override int height
+        public int height
         {
             get { return m_Height; }
-            set { }
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
-            {
-                return Color.clear;
-            }
-            Color32 c = pixels[y * m_Width + x];
-            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
-            {
-                return;
-            }
-            pixels[y * m_Width + x] = ToColor32(color);
         }
 
         static Color32 ToColor32(Color c)
@@ -200,16 +152,7 @@ namespace UnityEngine
             }
         }
 
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-        {
-            ReadPixels(source, destX, destY);
-        }
-
         public void Apply()
-        {
-        }
-
-        public void Apply(bool updateMipmaps)
         {
         }
 
@@ -368,23 +311,11 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = pivot;
             s.name = texture != null ? texture.name : "";
             return s;
-        }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-        {
-            return Create(texture, rect, pivot);
         }
     }
 
@@ -513,10 +444,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static void UnloadUnusedAssets()
-        {
-        }
     }
 
     // Kept in PlayerPrefs.json under persistentDataPath, written on every change.
@@ -583,69 +510,20 @@ namespace UnityEngine
             return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            object v;
-            return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-
         public static void SetInt(string key, int value)
         {
             values[key] = value;
             Save();
         }
-
-        public static void SetFloat(string key, float value)
-        {
-            values[key] = value;
-            Save();
-        }
-
-        public static void SetString(string key, string value)
-        {
-            values[key] = value ?? "";
-            Save();
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
-            Save();
-        }
     }
 
-    // Local files only: file:// URLs and plain paths load at once; any other scheme ends with an error.
+    // Local files only: file:// URLs and plain paths load at once; any other scheme or a missing file gives no data.
     public sealed class WWW : CustomYieldInstruction, IDisposable
     {
-        readonly string m_Url;
         readonly byte[] m_Bytes;
-        readonly string m_Error;
 
         public WWW(string url)
         {
-            m_Url = url;
             string path = null;
             if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
@@ -659,49 +537,17 @@ namespace UnityEngine
             {
                 path = url;
             }
-            if (path == null)
+            if (path == null || !File.Exists(path))
             {
-                m_Error = "no network";
-                m_Bytes = new byte[0];
-                return;
-            }
-            if (!File.Exists(path))
-            {
-                m_Error = "Couldn't open file " + path;
                 m_Bytes = new byte[0];
                 return;
             }
             m_Bytes = File.ReadAllBytes(path);
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
         public bool isDone
         {
             get { return true; }
-        }
-
-        public float progress
-        {
-            get { return 1f; }
-        }
-
-        public string error
-        {
-            get { return m_Error; }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(m_Bytes); }
         }
 
         // As Unity: data that is no image gives a small placeholder texture.

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -13,9 +12,7 @@ namespace UnityEngine
         public const float DeltaTime = 1f / 60f;
 
         internal static readonly List<string> errors = new List<string>();
-        internal static readonly List<string> openedUrls = new List<string>();
         static readonly Queue<string[]> messages = new Queue<string[]>();
-        static GameObject pressed;
 
         public static event Action Tick;
         public static event Action WorldReset;
@@ -29,12 +26,6 @@ namespace UnityEngine
         public static List<string> Errors
         {
             get { return errors; }
-        }
-
-        // URLs given to Application.OpenURL since Reset
-        public static List<string> OpenedURLs
-        {
-            get { return openedUrls; }
         }
 
         public static int FrameCount
@@ -55,8 +46,6 @@ namespace UnityEngine
             Resources.ClearCache();
             messages.Clear();
             errors.Clear();
-            openedUrls.Clear();
-            pressed = null;
             Input.pending.Clear();
             Input.held.Clear();
             Input.m_MousePosition = Vector3.zero;
@@ -165,41 +154,14 @@ namespace UnityEngine
             Input.pending.Add(key);
         }
 
-        public static void SetScreen(int width, int height)
-        {
-            Screen.m_Width = width;
-            Screen.m_Height = height;
-        }
-
         public static void PointerDown(GameObject go)
         {
-            pressed = go;
             Deliver<IPointerDownHandler>(go, (h, e) => h.OnPointerDown(e));
         }
 
-        // Up on the object that was pressed is also a click: IPointerClickHandler and an interactable Button's onClick.
         public static void PointerUp(GameObject go)
         {
-            bool click = pressed != null && ReferenceEquals(pressed, go);
-            pressed = null;
             Deliver<IPointerUpHandler>(go, (h, e) => h.OnPointerUp(e));
-            if (!click || go == null || !go.live)
-            {
-                return;
-            }
-            Deliver<IPointerClickHandler>(go, (h, e) => h.OnPointerClick(e));
-            Button b = go.GetComponent<Button>();
-            if (b != null && b.m_Enabled && b.interactable)
-            {
-                try
-                {
-                    b.onClick.Invoke();
-                }
-                catch (Exception e)
-                {
-                    World.LogException(e);
-                }
-            }
         }
 
         public static void PointerEnter(GameObject go)
@@ -220,9 +182,6 @@ namespace UnityEngine
                 return;
             }
             PointerEventData data = new PointerEventData(null);
-            data.position = Input.mousePosition;
-            data.pressPosition = Input.mousePosition;
-            data.pointerPress = pressed;
             for (Transform t = go.transform; t != null; t = t.parentInternal)
             {
                 bool handled = false;

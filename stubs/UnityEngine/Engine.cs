@@ -27,11 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public float aspect
-        {
-            get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; }
-        }
-
         float PixelsPerUnit
         {
             get { return Screen.height / (2f * orthographicSize); }
@@ -89,7 +84,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            Driver.openedUrls.Add(url);
             World.Print("Application.OpenURL: " + url);
         }
     }
@@ -101,51 +95,15 @@ namespace UnityEngine
             get { return Driver.DeltaTime; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Driver.DeltaTime; }
-        }
-
-        public static float time
-        {
-            get { return (float)World.time; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)World.time; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)World.time; }
-        }
-
-        public static int frameCount
-        {
-            get { return World.frame; }
         }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Home = 278,
-        Menu = 319,
-        Mouse0 = 323,
-        Mouse1 = 324
+        Escape = 27
     }
 
     public static class Input
@@ -163,62 +121,26 @@ namespace UnityEngine
         {
             return held.Contains(key);
         }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return held.Contains(key);
-        }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public int sortingOrder;
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
-    // Records the triggers and parameters it is given; plays no animation.
+    // Records the triggers it is given; plays no animation.
     public sealed class Animator : Behaviour
     {
         public readonly List<string> triggers = new List<string>();
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
 
         public void SetTrigger(string name)
         {
             triggers.Add(name);
-        }
-
-        public void ResetTrigger(string name)
-        {
-            triggers.Remove(name);
-        }
-
-        public void SetBool(string name, bool value)
-        {
-            parameters[name] = value;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            parameters[name] = value;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            parameters[name] = value;
-        }
-
-        public void Play(string stateName)
-        {
-            triggers.Add(stateName);
         }
     }
 
@@ -227,10 +149,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
-        public float volume = 1f;
-        public float pitch = 1f;
 
         [NonSerialized] bool playing;
         [NonSerialized] bool paused;
@@ -302,10 +221,6 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text)
-        {
-        }
-
         public static void Label(Rect position, string text, GUIStyle style)
         {
         }

@@ -26,11 +26,6 @@ namespace UnityEngine.EventSystems
         void OnPointerExit(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
-    }
-
     public class EventSystem : Behaviour
     {
     }
@@ -44,13 +39,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
-        public Vector2 pressPosition;
-        public Vector2 delta;
-        public GameObject pointerPress;
-        public GameObject pointerEnter;
-        public int pointerId;
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }

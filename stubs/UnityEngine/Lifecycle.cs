@@ -326,7 +326,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void SendMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+        internal static void SendMessage(GameObject go, string name, object value)
         {
             if (go.destroyed || !go.live)
             {
@@ -342,7 +342,7 @@ namespace UnityEngine
                 }
                 MethodInfo one = FindMethod(mb.GetType(), name, 1);
                 MethodInfo none = FindMethod(mb.GetType(), name, 0);
-                if (one != null && (hasValue || none == null))
+                if (one != null)
                 {
                     Type p = one.GetParameters()[0].ParameterType;
                     object arg = value;
@@ -369,7 +369,7 @@ namespace UnityEngine
                     Call(mb, none, null);
                 }
             }
-            if (receivers == 0 && options == SendMessageOptions.RequireReceiver)
+            if (receivers == 0)
             {
                 LogError("SendMessage " + name + " has no receiver!");
             }
@@ -448,18 +448,6 @@ namespace UnityEngine
             return !rooted || t == null;
         }
 
-        internal static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in objects)
-            {
-                if (!go.destroyed && go.live && go.tag == tag)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
         // ---- invoke -------------------------------------------------------------------------------------
 
         internal static void AddInvoke(MonoBehaviour mb, string name, float delay)
@@ -470,16 +458,6 @@ namespace UnityEngine
                 return;
             }
             invokes.Add(new PendingInvoke { target = mb, method = name, due = time + Math.Max(0f, delay), seq = seq++ });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour mb, string name)
-        {
-            invokes.RemoveAll(i => ReferenceEquals(i.target, mb) && (name == null || i.method == name));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            return invokes.Exists(i => ReferenceEquals(i.target, mb) && i.method == name);
         }
 
         internal static void RunInvokes()
@@ -519,42 +497,10 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.owner = mb;
-            co.routine = routine;
-            co.seq = (int)seq++;
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
             return co;
-        }
-
-        internal static void StopCoroutine(Coroutine co)
-        {
-            if (co != null)
-            {
-                co.done = true;
-            }
-        }
-
-        internal static void StopCoroutine(MonoBehaviour mb, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines)
-            {
-                if (ReferenceEquals(co.owner, mb) && ReferenceEquals(co.routine, routine))
-                {
-                    co.done = true;
-                }
-            }
-        }
-
-        internal static void StopAllCoroutines(MonoBehaviour mb)
-        {
-            foreach (Coroutine co in coroutines)
-            {
-                if (ReferenceEquals(co.owner, mb))
-                {
-                    co.done = true;
-                }
-            }
         }
 
         static void Advance(Coroutine co)
@@ -807,26 +753,11 @@ namespace UnityEngine
     // pointing at the copy, children cloned.
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Vector3? position, bool hasPosition, Quaternion? rotation, Transform parent)
+        internal static GameObject Instantiate(GameObject srcGo, Vector3 position, Quaternion rotation)
         {
-            if (original == null)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject srcGo = original as GameObject;
-            if (srcGo == null && original is Component)
-            {
-                srcGo = ((Component)original).gameObject;
-            }
             if (srcGo == null)
             {
-                Object copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-                foreach (FieldInfo f in AllFields(original.GetType()))
-                {
-                    f.SetValue(copy, f.GetValue(original));
-                }
-                copy.name = original.name + "(Clone)";
-                return copy;
+                throw new ArgumentException("The Object you want to instantiate is null.");
             }
 
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -838,24 +769,11 @@ namespace UnityEngine
                 CopyFields(p.Key, p.Value, map);
             }
 
-            if (parent != null)
-            {
-                root.m_Transform.parentInternal = parent;
-                parent.children.Add(root.m_Transform);
-            }
-            if (hasPosition)
-            {
-                root.m_Transform.position = position.Value;
-                root.m_Transform.rotation = rotation.Value;
-            }
+            root.m_Transform.position = position;
+            root.m_Transform.rotation = rotation;
             root.isPrefab = false;
             World.Refresh(root);
-
-            if (original is GameObject)
-            {
-                return root;
-            }
-            return (Object)map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -25,11 +24,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return id;
-        }
-
         static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
@@ -49,11 +43,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
         }
 
         public override bool Equals(object other)
@@ -89,69 +78,19 @@ namespace UnityEngine
             World.QueueDestroy(obj, t);
         }
 
-        public static void DestroyObject(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
         public static void DestroyObject(Object obj, float t)
         {
             Destroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            World.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, position, true, rotation, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, position, true, rotation, parent);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, null, false, null, parent);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, false, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Instantiate(original, position, true, rotation, null);
+            return (T)(Object)Cloner.Instantiate(original as GameObject, position, rotation);
         }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, false, null, parent);
-        }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
     }
 
     public sealed class GameObject : Object
@@ -166,20 +105,8 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, bool prefab)
@@ -196,11 +123,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_Transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -249,12 +171,6 @@ namespace UnityEngine
             get { return ComputeActive(); }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (destroyed || m_ActiveSelf == value)
@@ -263,11 +179,6 @@ namespace UnityEngine
             }
             m_ActiveSelf = value;
             World.Refresh(this);
-        }
-
-        public bool CompareTag(string t)
-        {
-            return tag == t;
         }
 
         public T AddComponent<T>() where T : Component
@@ -287,13 +198,10 @@ namespace UnityEngine
             }
             foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                RequireComponent rc = (RequireComponent)a;
-                foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                Type req = ((RequireComponent)a).m_Type0;
+                if (req != null && GetComponent(req) == null)
                 {
-                    if (req != null && GetComponent(req) == null)
-                    {
-                        AddComponent(req);
-                    }
+                    AddComponent(req);
                 }
             }
             Component c = (Component)Activator.CreateInstance(type, true);
@@ -331,31 +239,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && c.GetType().Name == type)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && c is T)
-                {
-                    list.Add((T)(object)c);
-                }
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             T found = GetComponent<T>();
@@ -377,55 +260,14 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            List<T> list = new List<T>();
-            CollectInChildren(this, list);
-            return list.ToArray();
-        }
-
-        static void CollectInChildren<T>(GameObject go, List<T> list)
-        {
-            list.AddRange(go.GetComponents<T>());
-            foreach (Transform child in go.m_Transform.children)
-            {
-                CollectInChildren(child.gameObject, list);
-            }
-        }
-
-        public void SendMessage(string methodName)
-        {
-            World.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
         {
-            World.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, value, true, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, null, false, options);
+            World.SendMessage(this, methodName, value);
         }
 
         public static GameObject Find(string name)
         {
             return World.Find(name, true);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return World.FindWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return World.FindWithTag(tag);
         }
     }
 
@@ -463,12 +305,6 @@ namespace UnityEngine
         public string tag
         {
             get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
-        public bool CompareTag(string t)
-        {
-            return m_GameObject.tag == t;
         }
 
         public T GetComponent<T>()
@@ -476,39 +312,9 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return m_GameObject.GetComponentInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return m_GameObject.GetComponentsInChildren<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_GameObject.SendMessage(methodName);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             m_GameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, value, options);
         }
 
         // Engine components get told when they become active (AudioSource's playOnAwake).
@@ -534,11 +340,6 @@ namespace UnityEngine
                 World.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && m_GameObject != null && m_GameObject.live; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -557,49 +358,9 @@ namespace UnityEngine
             World.AddInvoke(this, methodName, time);
         }
 
-        public void CancelInvoke()
-        {
-            World.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            World.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return World.IsInvoking(this, methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return World.StartCoroutine(this, routine);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = World.FindMethod(GetType(), methodName, 0);
-            if (m == null)
-            {
-                return null;
-            }
-            return World.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            World.StopCoroutine(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            World.StopCoroutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            World.StopAllCoroutines(this);
         }
     }
 
@@ -608,42 +369,14 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header)
-        {
-        }
-    }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         internal Type m_Type0;
-        internal Type m_Type1;
-        internal Type m_Type2;
 
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
         }
     }
 
@@ -687,7 +420,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int lastFrame;
@@ -695,7 +427,6 @@ namespace UnityEngine
         internal bool endOfFrame;
         internal Coroutine waitFor;
         internal CustomYieldInstruction waitCustom;
-        internal int seq;
     }
 
     public static class Debug
@@ -703,21 +434,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             World.Print(message == null ? "Null" : message.ToString());
-        }
-
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Log(message);
-        }
-
-        public static void LogError(object message)
-        {
-            Log(message);
         }
 
         public static void LogException(Exception e)

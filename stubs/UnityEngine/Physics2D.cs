@@ -5,16 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D
-    {
-        Force = 0,
-        Impulse = 1
-    }
-
     public sealed class Rigidbody2D : Component
     {
         [NonSerialized] Vector2 m_Velocity;
-        [NonSerialized] public float angularVelocity;
         public float mass = 1f;
         public float gravityScale = 1f;
         public bool isKinematic;
@@ -31,28 +24,11 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
-
+        // ForceMode2D.Force: applied over one frame
         public void AddForce(Vector2 force)
         {
-            AddForce(force, ForceMode2D.Force);
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
             float m = mass <= 0f ? 1f : mass;
-            if (mode == ForceMode2D.Impulse)
-            {
-                m_Velocity = m_Velocity + force / m;
-            }
-            else
-            {
-                m_Velocity = m_Velocity + force / m * Driver.DeltaTime;
-            }
+            m_Velocity = m_Velocity + force / m * Driver.DeltaTime;
             sleeping = false;
         }
 
@@ -60,17 +36,6 @@ namespace UnityEngine
         {
             sleeping = true;
             m_Velocity = Vector2.zero;
-            angularVelocity = 0f;
-        }
-
-        public void WakeUp()
-        {
-            sleeping = false;
-        }
-
-        public bool IsSleeping()
-        {
-            return sleeping;
         }
 
         internal void Integrate(float dt)
@@ -124,18 +89,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
-
-        public GameObject gameObject
-        {
-            get { return collider == null ? null : collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public static class Physics2D
@@ -234,8 +187,8 @@ namespace UnityEngine
                 }
                 Rigidbody2D ra = a.attachedRigidbody;
                 Rigidbody2D rb = b.attachedRigidbody;
-                Send(a, ra, new Collision2D { collider = b, otherCollider = a, rigidbody = rb });
-                Send(b, rb, new Collision2D { collider = a, otherCollider = b, rigidbody = ra });
+                Send(a, ra, new Collision2D { collider = b });
+                Send(b, rb, new Collision2D { collider = a });
             }
         }
 
