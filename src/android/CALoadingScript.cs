@@ -31,23 +31,6 @@ namespace Dranovex.CalvoRo
         void Awake()
         {
             _instance = this;
-            CreateLoadingLayer();
-        }
-
-        void OnDestroy()
-        {
-            if (_instance == this)
-            {
-                _instance = null;
-            }
-        }
-
-        void CreateLoadingLayer()
-        {
-            if (loadingLayer != null)
-            {
-                return;
-            }
             loadingLayer = new GameObject("CALoading");
             loadingLayer.transform.SetParent(transform);
             loadingLayer.SetActive(false);
@@ -55,7 +38,6 @@ namespace Dranovex.CalvoRo
 
         public void ShowLoading(bool isShow)
         {
-            CreateLoadingLayer();
             loadingLayer.SetActive(isShow);
         }
     }

@@ -625,7 +625,7 @@ namespace CalvoRoPlatform
 
         public string CAGetLanguage()
         {
-            return Language ?? CultureInfo.CurrentUICulture.Name;
+            return CultureInfo.CurrentUICulture.Name;
         }
 
         public int CAGetTimeZone()

@@ -106,7 +106,6 @@ namespace CalvoRoPlatform
         public bool UseStake;
         public int DefaultStake;
         public bool Offline;                  // true: every call that needs the network fails
-        public string Language;               // null: the machine's UI culture
         public string VersionString = "1.0.0";
         public string ChannelId = "0";
         public string ChannelName = "calvoro";

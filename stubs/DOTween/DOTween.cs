@@ -32,12 +32,6 @@ namespace DG.Tweening
             return new Sequence();
         }
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            float from = 0f;
-            return Tweener.Make(null, duration, () => from = getter(), p => setter(TweenMath.Lerp(from, endValue, p)));
-        }
-
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
         {
             int from = 0;

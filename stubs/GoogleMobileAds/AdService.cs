@@ -17,50 +17,22 @@ namespace GoogleMobileAds.Api
         /// <summary>A loaded banner is shown (Show called, not hidden or destroyed since).</summary>
         public static bool BannerOnScreen
         {
-            get
-            {
-                foreach (BannerView banner in banners)
-                {
-                    if (banner.IsOnScreen)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
+            get { return ads.Exists(ad => ad is BannerView && ((BannerView)ad).IsOnScreen); }
         }
 
-        private static readonly List<BannerView> banners = new List<BannerView>();
+        internal static readonly List<Ad> ads = new List<Ad>();
         private static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
-        private static bool hooked;
 
-        internal static void AddBanner(BannerView banner)
+        static AdService()
         {
-            Hook();
-            banners.Add(banner);
-        }
-
-        internal static void RemoveBanner(BannerView banner)
-        {
-            banners.Remove(banner);
+            Driver.Tick += OnTick;
+            Driver.WorldReset += OnWorldReset;
         }
 
         /// <summary>Runs the action at the end of a later frame than the current one.</summary>
         internal static void AtNextFrame(Action action)
         {
-            Hook();
             pending.Add(new KeyValuePair<int, Action>(Driver.FrameCount, action));
-        }
-
-        internal static void Hook()
-        {
-            if (hooked)
-            {
-                return;
-            }
-            hooked = true;
-            Driver.Tick += OnTick;
-            Driver.WorldReset += OnWorldReset;
         }
 
         private static void OnTick()
@@ -84,14 +56,74 @@ namespace GoogleMobileAds.Api
         private static void OnWorldReset()
         {
             pending.Clear();
-            foreach (BannerView banner in banners.ToArray())
+            foreach (Ad ad in ads.ToArray())
             {
-                banner.Destroy();
+                ad.Destroy();
             }
-            banners.Clear();
-            InterstitialAd.DestroyAll();
             InterstitialsShown = 0;
             InterstitialOnScreen = false;
+        }
+    }
+
+    // What a banner and an interstitial share: loading (a blank ad at the next frame), the events, Destroy.
+    public abstract class Ad
+    {
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        // Never raised here: every load succeeds and the user's taps on the ad are not simulated.
+#pragma warning disable 67
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+#pragma warning restore 67
+
+        protected bool loaded;
+        protected bool destroyed;
+
+        protected Ad()
+        {
+            AdService.ads.Add(this);
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            if (destroyed)
+            {
+                return;
+            }
+            AdService.AtNextFrame(() =>
+            {
+                if (destroyed)
+                {
+                    return;
+                }
+                loaded = true;
+                Raise(OnAdLoaded);
+            });
+        }
+
+        public void Destroy()
+        {
+            destroyed = true;
+            AdService.ads.Remove(this);
+        }
+
+        protected void Opened()
+        {
+            Raise(OnAdOpening);
+        }
+
+        protected void Closed()
+        {
+            Raise(OnAdClosed);
+        }
+
+        private void Raise(EventHandler<EventArgs> handler)
+        {
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
     }
 }
