@@ -27,10 +27,7 @@ public static class Program
             if (line.Length == 0 || line.StartsWith("#"))
                 continue;
             if (line == "quit")
-            {
-                Driver.ApplicationQuit();
                 break;
-            }
             try
             {
                 Run(scene, line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
@@ -42,6 +39,8 @@ public static class Program
             for (; errors < Driver.Errors.Count; errors++)
                 Console.WriteLine("EXCEPTION " + Driver.Errors[errors]);
         }
+        // Each way of ending (quit, Application.Quit, end of input) runs OnApplicationQuit once.
+        Driver.ApplicationQuit();
         if (Driver.QuitRequested)
             Console.WriteLine("application quit");
         return 0;
@@ -97,7 +96,7 @@ public static class Program
                 Driver.Step();
                 break;
             case "get":
-                Console.WriteLine(Describe(Named(scene, words[1])));
+                Console.WriteLine(Describe(Named(scene, string.Join(" ", words.Skip(1)))));
                 return;
             case "show":
                 Show(scene);
@@ -177,6 +176,7 @@ public static class Program
         Console.WriteLine("platform user " + platform.Current + ", open layers " + string.Join(" ", platform.OpenLayers)
             + ", shown " + string.Join(" ", platform.ShownLayers) + ", ads " + string.Join(" ", platform.ShownAds) + ", games " + string.Join(" ", platform.VisitedGames));
         Console.WriteLine("pushes " + (platform.DevicePushOn ? "on" : "off") + ": " + string.Join("; ", platform.Pushes) + ", shares " + string.Join(" ", platform.Shares));
+        Console.WriteLine("gui: " + string.Join(" ", Driver.GuiLabels.Select(label => label.Value)));
         Console.WriteLine("banner " + (GoogleMobileAds.Api.AdService.BannerOnScreen ? "on screen" : "off") + ", interstitials shown " + GoogleMobileAds.Api.AdService.InterstitialsShown);
     }
 

@@ -188,7 +188,8 @@ public class Scene
         gm.progressBarEnergys = Many("progressBarEnergy", game.createBombNum.Max());
         gm.ChangeCameraSizeRenderCircle = Many("ChangeCameraSizeRenderCircle", 4);
         Script<ActionController>(managers).resultAdsPanel = Many("resultAdsPanel", 10, 1000);
-        Script<CAFunction>(managers);
+        // CAFunction's pauseBtn is not the pause button that ActionController slides in: EnterGame switches it off.
+        Script<CAFunction>(managers).pauseBtn = Ui("CAFunction.pauseBtn");
         Script<ShowBtnsManager>(managers);
         Script<ShareManager>(managers);
         Script<ReviveManager>(managers);

@@ -205,6 +205,8 @@ public class GameplayTests
         using var play = Started(2.5f);
         Func<object> push = () => play.Scene.Platform.Pushes.Single(scheduled => scheduled.Tag == "FreeSkin");
         var cap = play.Game.capsList[0].transform;
+        Assert.True(play.Get("pauseBtn").activeInHierarchy);
+        Assert.Equal(-59, play.X("pauseBtn"));
         play.Game.PauseGame();
         ActionController.Instance.PausePanelInAction();
         Vector3 at = cap.position;
@@ -223,11 +225,40 @@ public class GameplayTests
         play.Wait(0.5f);
         Assert.True(play.Get("pausePanel").activeSelf);
         var first = push();
+        int logged = 0;
+        Driver.Output = line => logged += line == "发送扭蛋推送" ? 1 : 0;
         Driver.PressKey(KeyCode.Escape);
         play.Wait(0.1f);
         Assert.True(Driver.QuitRequested);
-        Driver.ApplicationQuit();
+        Assert.Equal(1, logged);
+        Driver.ApplicationQuit(); // as host/ does at its end: the app quits once
+        Assert.Equal(1, logged);
         Assert.NotSame(first, push());
+    }
+
+    // No revive: the result screen.
+    static void ToResult(Play play)
+    {
+        WaitFor(play, () => play.X("BuyLifeLayer") == 0, 150);
+        ActionController.Instance.BuyLifeLayerInOutAction();
+        play.Game.GameOverPrepareAction();
+        WaitFor(play, () => play.X("resultEggPanel") == 0, 30);
+        play.Wait(1);
+    }
+
+    // The main screen is back whole: the game reset, its buttons in place, no result, pause or guide panel left.
+    static void AtHome(Play play)
+    {
+        var game = play.Game;
+        play.Wait(1.5f);
+        Assert.Equal(0, game.currentLayer);
+        Assert.False(game.isStart);
+        Assert.Empty(game.capsList);
+        Assert.True(game.mainSelectSkinBtn.activeSelf);
+        Assert.Equal(330.5f, ((RectTransform)play.Get("startBtns").transform).anchoredPosition.y);
+        Assert.DoesNotContain(0f, Enumerable.Range(0, 10).Select(i => play.X("resultAdsPanel" + i)).Append(play.X("resultEggPanel")));
+        Assert.False(play.Get("pausePanel").activeSelf);
+        Assert.False(play.Get("guideAnimation").activeSelf);
     }
 
     [Fact]
@@ -235,10 +266,8 @@ public class GameplayTests
     {
         using var play = Started();
         var game = play.Game;
-        WaitFor(play, () => play.X("BuyLifeLayer") == 0, 150);
-        ActionController.Instance.BuyLifeLayerInOutAction();
-        game.GameOverPrepareAction();
-        WaitFor(play, () => play.X("resultEggPanel") == 0, 20);
+        var actions = ActionController.Instance;
+        ToResult(play);
         Assert.NotEqual(0, game.score);
         CAFunction.Instance.EnterGame();
         play.Wait(1);
@@ -246,12 +275,27 @@ public class GameplayTests
         Assert.Equal(-746, play.X("resultEggPanel"));
         play.Wait(2);
         Assert.NotEmpty(game.capsList);
+
+        // home from the pause panel
+        game.PauseGame();
+        actions.PausePanelInAction();
+        play.Wait(1);
         game.BackHome();
-        play.Wait(1.5f);
-        Assert.Equal(0, game.currentLayer);
-        Assert.False(game.isStart);
-        Assert.Empty(game.capsList);
-        Assert.True(game.mainSelectSkinBtn.activeSelf);
+        actions.PausePanelOutAction();
+        actions.ScoreTextOutAction();
+        actions.PauseBtnOutAction();
+        actions.SliderOutAction();
+        game.OutGameGuideOut();
+        actions.MainSceneInAction();
+        AtHome(play);
+
+        // home from the result screen
+        CAFunction.Instance.EnterGame();
+        ToResult(play);
+        game.BackHome();
+        actions.ResultLayerOutAction();
+        actions.MainSceneInAction();
+        AtHome(play);
     }
 
     [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GoogleMobileAds.Api;
 using Tianti;
 using UnityEngine;
@@ -19,14 +18,21 @@ public class ScreenTests : IDisposable
             Directory.Delete(data, true);
     }
 
+    // The skins button.
+    static void Skins(Play play)
+    {
+        ActionController.Instance.GetEggLayerInAction();
+        ActionController.Instance.GetEggLayerSelectSkinWidgetInAction();
+        play.Wait(1);
+    }
+
     [Fact]
     public void SkinScreenDragSettlesOnASkinAndChoosesIt()
     {
         using (var play = new Play())
         {
             var skins = SkinManager.Instance;
-            ActionController.Instance.GetEggLayerInAction();
-            play.Wait(1);
+            Skins(play);
             Assert.Equal(2, play.Game.currentLayer);
             Drag(play, -168);
             Assert.Equal(SkinConfig.Instance.skinName[2], skins.skinName.text);
@@ -44,6 +50,18 @@ public class ScreenTests : IDisposable
             Assert.Same(skins.SkinImages[1], magnet.GetComponent<SpriteRenderer>().sprite);
             Assert.Equal(1f, magnet.GetComponent<CircleCollider2D>().radius);
             Assert.Equal(1, PlayerPrefs.GetInt("usingSkin"));
+
+            // back, then skins again: the list comes back at the skin in use, the locked ones locked
+            play.Game.BackHome();
+            ActionController.Instance.GetEggLayerOutAction();
+            ActionController.Instance.CenterMagnetInAction();
+            play.Wait(1.5f);
+            Assert.Equal(1000, play.X("selectSkinWidget"));
+            Assert.Equal(Vector3.one, magnet.transform.localScale);
+            Assert.True(play.Game.mainSelectSkinBtn.activeSelf);
+            Skins(play);
+            Assert.Equal(-84 * Array.IndexOf(skins.mapList, 1), play.X("selectSkinWidget"));
+            Assert.Same(skins.LockSkinImages[2], skins.skinList[2].GetComponent<Image>().sprite);
         }
     }
 
@@ -55,24 +73,24 @@ public class ScreenTests : IDisposable
             var time = TimeCountManager.Instance;
             var platform = play.Scene.Platform;
             var skins = SkinManager.Instance;
-            ActionController.Instance.GetEggLayerInAction();
-            play.Wait(1);
+            Skins(play);
             skins.GetNewSkin();
             play.Wait(1);
             Assert.Equal(0, play.X("UseCAGoldLoginPanel"));
             Assert.Equal(1, Unlocked());
+            platform.Login("bob");
+            platform.Grant(10);
             platform.Advance(300);
             CAFunction.Instance.GetRemoteTime();
             play.Wait(1);
             Assert.True(time.haveFreeNewSkin);
             skins.GetNewSkin();
             play.Wait(5);
-            Assert.Equal(2, Unlocked());
+            Assert.Equal(3, Unlocked());
+            Assert.Equal(10, platform.Current.Credit);
             Assert.Equal(0, play.X("newSkinLayerPanel"));
             Assert.False(time.haveFreeNewSkin);
-            platform.Login("bob");
-            platform.Grant(10);
-            play.Wait(2);
+            Assert.InRange(time.newSkinLeftTime, 1, 1800);
             int price = time.currentBuySkinPrice;
             skins.GetNewSkin();
             play.Wait(5);
@@ -192,8 +210,10 @@ public class ScreenTests : IDisposable
     {
         using (var play = new Play())
         {
-            var fps = typeof(ShowFPS).GetField("f_Fps", BindingFlags.NonPublic | BindingFlags.Instance);
-            Assert.InRange((float)fps.GetValue(play.Scene.Get<ShowFPS>()), 59f, 61f); // private: no other way to read it
+            var label = Driver.GuiLabels.Single();
+            Assert.Equal(new Rect(0, 100, 500, 500), label.Key);
+            Assert.StartsWith("FPS:", label.Value);
+            Assert.InRange(float.Parse(label.Value.Substring(4)), 59f, 61f);
             Assert.Equal(new[] { "Cap1", "Cap2", "Cap3", "Cap4", "Cap5" }, play.Scene.Get<LoadCSV>().data.Select(d => d.Trim()));
             var pulse = play.Get("freeMessage").transform;
             float before = pulse.localScale.x;

@@ -1,5 +1,6 @@
 // The frame loop that Unity's engine runs, for host/ and tests (not Unity API): fixed-step frames on a simulated
-// clock, pointer and key input, application pause/quit, the Android activity and UnitySendMessage, world reset.
+// clock, pointer and key input, application pause/quit, the Android activity and UnitySendMessage, world reset,
+// and what the GUI drew.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +14,7 @@ namespace UnityEngine
 
         internal static readonly List<string> errors = new List<string>();
         static readonly Queue<string[]> messages = new Queue<string[]>();
+        static bool quitSent;
 
         public static event Action Tick;
         public static event Action WorldReset;
@@ -26,6 +28,12 @@ namespace UnityEngine
         public static List<string> Errors
         {
             get { return errors; }
+        }
+
+        // what GUI.Label drew in the last frame's repaint: where and what text
+        public static List<KeyValuePair<Rect, string>> GuiLabels
+        {
+            get { return GUI.labels; }
         }
 
         public static int FrameCount
@@ -52,6 +60,8 @@ namespace UnityEngine
             Screen.m_Width = 640;
             Screen.m_Height = 1136;
             Application.quitRequested = false;
+            quitSent = false;
+            GUI.labels.Clear();
             Application.targetFrameRate = -1;
             Activity = null;
             string path = persistentDataPath ?? "";
@@ -69,7 +79,8 @@ namespace UnityEngine
             }
         }
 
-        // One frame: messages, Start/Update, coroutines, Invokes, physics, destroys, Tick, end-of-frame coroutines.
+        // One frame: messages, Start/Update, coroutines, Invokes, physics, destroys, Tick, OnGUI, end-of-frame coroutines,
+        // and OnApplicationQuit once Application.Quit was called.
         public static void Step()
         {
             World.frame++;
@@ -93,7 +104,7 @@ namespace UnityEngine
 
             World.Starts();
             Physics2D.Step(DeltaTime);
-            World.Updates();
+            World.Updates("Update");
             World.ResumeCoroutines(false);
             World.RunInvokes();
             World.RunDestroys();
@@ -112,8 +123,14 @@ namespace UnityEngine
                     }
                 }
             }
+            GUI.labels.Clear();
+            World.Updates("OnGUI");
             World.ResumeCoroutines(true);
             Input.held.Clear();
+            if (QuitRequested)
+            {
+                ApplicationQuit();
+            }
         }
 
         // Frames for that many seconds; stops early once Application.Quit was called.
@@ -226,9 +243,14 @@ namespace UnityEngine
             }
         }
 
-        // OnApplicationQuit to every MonoBehaviour of the scene that has woken up.
+        // OnApplicationQuit to every MonoBehaviour of the scene that has woken up, once: the app ends once.
         public static void ApplicationQuit()
         {
+            if (quitSent)
+            {
+                return;
+            }
+            quitSent = true;
             foreach (MonoBehaviour mb in World.behaviours.ToArray())
             {
                 if (!mb.destroyed && mb.awoken && mb.gameObject.InScene)

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine: camera, screen, application, time, input, renderers, animator, audio source and
-// the immediate-mode GUI (which draws nothing here).
+// the immediate-mode GUI (which keeps the labels of the frame's repaint, for Driver.GuiLabels, and draws nothing).
 using System;
 using System.Collections.Generic;
 
@@ -221,8 +221,11 @@ namespace UnityEngine
 
     public static class GUI
     {
+        internal static readonly List<KeyValuePair<Rect, string>> labels = new List<KeyValuePair<Rect, string>>();
+
         public static void Label(Rect position, string text, GUIStyle style)
         {
+            labels.Add(new KeyValuePair<Rect, string>(position, text));
         }
     }
 }

@@ -736,13 +736,13 @@ namespace UnityEngine
             }
         }
 
-        internal static void Updates()
+        internal static void Updates(string name)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (mb.started && Runs(mb))
                 {
-                    CallByName(mb, "Update");
+                    CallByName(mb, name);
                 }
             }
         }
