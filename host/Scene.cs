@@ -52,8 +52,8 @@ public class Scene
     public static Scene Build(string dataPath, int seed)
     {
         Driver.Reset(dataPath);
-        // A new start of the app: the touch areas' static listeners of an earlier scene are gone.
-        foreach (var type in new[] { typeof(TouchHandle), typeof(SelectSkinTouchHandle) })
+        // A new start of the app: the touch areas' and the ad manager's static listeners of an earlier scene are gone.
+        foreach (var type in new[] { typeof(TouchHandle), typeof(SelectSkinTouchHandle), typeof(Dranovex.AD.ADTotleManager) })
             foreach (var field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
                 field.SetValue(null, null);
         // ... and the SDK's count of open loading overlays starts at 0 again.

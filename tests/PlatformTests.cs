@@ -41,6 +41,11 @@ public class PlatformTests
             Assert.Equal(200, play.X("mainSceneRankBtn"));
             Assert.True(play.Get("mainSceneMailTip").activeSelf);
             Assert.True(play.Get("mainSceneRankTip").activeSelf);
+            platform.Claim();
+            play.Wait(1);
+            f.IsShowRankTip();
+            Assert.False(play.Get("mainSceneRankTip").activeSelf);
+            Assert.Equal("100", play.Game.CAGoldNumText.text);
             Assert.Equal(0, play.X("CAADLayer"));
             Assert.Equal("Bottle Flip", f.Game1Name.text);
             Assert.Equal("Ice Slide", f.Game2Name.text);

@@ -14,7 +14,7 @@ public class ScreenTests : IDisposable
 
     public void Dispose()
     {
-        AppLogger.OnlineConfig.Remove("AD_Interval");
+        AppLogger.Clear();
         if (Directory.Exists(data))
             Directory.Delete(data, true);
     }
@@ -158,15 +158,23 @@ public class ScreenTests : IDisposable
     [Fact]
     public void AdsBannerOnlyOnlineAndAnInterstitialEveryInterval()
     {
-        AppLogger.OnlineConfig["AD_Interval"] = "2";
-        Driver.Output = line => { };
+        var logs = new System.Collections.Generic.List<string>();
+        Driver.Output = logs.Add;
         var scene = Scene.Build(data, 1);
-        scene.Platform.Offline = true; // before the first frame: the boot's GetRemoteTime fails
+        scene.Platform.Offline(); // before the first frame: the boot's GetRemoteTime fails
         Wait(2);
+        Assert.Contains("加载横幅广告完毕", logs);
         Assert.False(TimeCountManager.Instance.isConnectToNet);
         Assert.False(AdService.BannerOnScreen);
-        scene.Platform.Offline = false;
-        CAFunction.Instance.GetRemoteTime();
+        Assert.Equal(LanguageTextConfig.Instance.unconnect_MainMessage, TimeCountManager.Instance.timeCount.text);
+        SkinManager.Instance.GetNewSkin();
+        Wait(1);
+        Assert.NotEqual(0, ((RectTransform)scene.Find("UseCAGoldLoginPanel").transform).anchoredPosition.x);
+        scene.Platform.Online();
+        Driver.ApplicationPause(true);
+        Driver.ApplicationPause(false);
+        Wait(1.1f);
+        Assert.Matches(@"^00:04:5\d$", TimeCountManager.Instance.timeCount.text);
         EndGame();
         Assert.True(AdService.BannerOnScreen);
         Assert.Equal(0, AdService.InterstitialsShown);
@@ -270,6 +278,10 @@ public class ScreenTests : IDisposable
             Assert.True(time.haveFreeNewSkin);
             Assert.Equal(LanguageTextConfig.Instance.TimeCount_FreeTitle, time.timeCount.text);
             Assert.Equal(20, time.currentBuySkinPrice);
+            Driver.ApplicationPause(true); // the platform's clock moved with the frames too: still free
+            Driver.ApplicationPause(false);
+            play.Wait(0.1f);
+            Assert.True(time.haveFreeNewSkin);
         }
     }
 

@@ -58,7 +58,7 @@ namespace CalvoRoPlatform
         // Network calls: false (after answering the failure) when offline or before CAInit.
         bool Reach(string callBackFuncName, int cbaKey, JObject extra = null)
         {
-            if (Offline)
+            if (NoNetwork)
             {
                 Fail(callBackFuncName, cbaKey, 10002, "network unreachable", extra);
                 return false;
@@ -648,7 +648,7 @@ namespace CalvoRoPlatform
         bool Share(string social, string imagePath, string text)
         {
             bool picture = !string.IsNullOrEmpty(imagePath);
-            bool ok = !Offline && (social == null || CAIsSocialAppInstall(social)) && (picture ? File.Exists(imagePath) : !string.IsNullOrEmpty(text));
+            bool ok = !NoNetwork && (social == null || CAIsSocialAppInstall(social)) && (picture ? File.Exists(imagePath) : !string.IsNullOrEmpty(text));
             Shares.Add((social ?? "system") + ": " + (picture ? imagePath : text) + (ok ? "" : " (failed)"));
             return ok;
         }
@@ -741,7 +741,7 @@ namespace CalvoRoPlatform
 
         public void IAPQueryPrice(string productID)
         {
-            if (Offline || productID == null || !Products.TryGetValue(productID, out Product p))
+            if (NoNetwork || productID == null || !Products.TryGetValue(productID, out Product p))
             {
                 return;
             }
@@ -751,7 +751,7 @@ namespace CalvoRoPlatform
         public void IAPBuy(string productID)
         {
             BuyRequests.Add(productID);
-            if (!Offline && productID != null && Products.ContainsKey(productID) && PaidProducts.Contains(productID))
+            if (!NoNetwork && productID != null && Products.ContainsKey(productID) && PaidProducts.Contains(productID))
             {
                 SendBought(productID);
             }
@@ -760,7 +760,7 @@ namespace CalvoRoPlatform
         public void IAPRestorePurchases()
         {
             BuyRequests.Add("(restore)");
-            if (Offline)
+            if (NoNetwork)
             {
                 return;
             }

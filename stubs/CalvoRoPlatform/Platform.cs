@@ -96,7 +96,7 @@ namespace CalvoRoPlatform
         public static readonly string[] Actions =
         {
             "Login", "Register", "Logout", "Close", "Shake", "Invite", "Accept", "Challenge", "Reply",
-            "OpenPush", "Mission", "LbsChallenge", "Grant", "EndWeek", "Advance"
+            "OpenPush", "Mission", "LbsChallenge", "Grant", "EndWeek", "Claim", "Advance", "Offline", "Online"
         };
 
         // --- state, public for host/ and tests ---
@@ -105,7 +105,7 @@ namespace CalvoRoPlatform
         public int GameId;
         public bool UseStake;
         public int DefaultStake;
-        public bool Offline;                  // true: every call that needs the network fails
+        public bool NoNetwork;                // true (after Offline): every call that needs the network fails
         public string VersionString = "1.0.0";
         public string ChannelId = "0";
         public string ChannelName = "calvoro";
@@ -114,7 +114,8 @@ namespace CalvoRoPlatform
         public string AppUrl = "";
         public string DeviceId;
         public int DelayMs;                   // network delay CAGetRemoteTime reports
-        public long ClockOffset;              // seconds added to the machine clock
+        public long ClockOffset;              // seconds Advance added to the clock
+        readonly long startedAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds();  // machine clock when the platform started
         public long WeekEndsAt;               // remote-clock seconds when the running ranking week ends
 
         public List<PlatformUser> Users = new List<PlatformUser>();
@@ -243,9 +244,10 @@ namespace CalvoRoPlatform
 
         // --- rules ---
 
+        // Remote-clock seconds: the machine's time at start, moved by the engine's time and by Advance.
         public long Now
         {
-            get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ClockOffset; }
+            get { return startedAt + (long)UnityEngine.Time.realtimeSinceStartup + ClockOffset; }
         }
 
         PlatformUser NewUser(string name, bool guest)
@@ -622,12 +624,37 @@ namespace CalvoRoPlatform
             return "week ended, " + ranks.Count + " ranked";
         }
 
+        // In the ranking screen the user takes the unclaimed awards: their coins go to the account.
+        public string Claim()
+        {
+            if (Current == null)
+            {
+                return "not initialized";
+            }
+            CheckWeek();
+            return "claimed " + ClaimAwards().Count + " awards, credit " + CurrentCredit();
+        }
+
         // The remote clock moves forward (weeks that end on the way end).
         public string Advance(int seconds)
         {
             ClockOffset += seconds;
             CheckWeek();
             return "remote time " + DateTimeOffset.FromUnixTimeSeconds(Now).ToString("yyyy-MM-dd HH:mm:ss") + " UTC";
+        }
+
+        // The phone loses its network: every call that needs it fails until Online.
+        public string Offline()
+        {
+            NoNetwork = true;
+            return "network off";
+        }
+
+        // The phone's network is back.
+        public string Online()
+        {
+            NoNetwork = false;
+            return "network on";
         }
 
         // Test hook, not a user action: the store reports the product as paid, so IAPBuy/IAPRestorePurchases answer CB_Buy.

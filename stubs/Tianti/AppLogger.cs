@@ -1,7 +1,11 @@
 // Stand-in for the Tianti analytics and online-config SDK (Tianti.AppLogger).
-// Calls are recorded in Events and logged; online config answers from the OnlineConfig table,
-// which host/ and tests fill, else the caller's default. A world reset empties Events (not OnlineConfig).
+// Calls are recorded in Events and logged; online config answers from the OnlineConfig table, else the caller's
+// default. The table is the service's data, onlineconfig.json beside this file (copied to the output), read when
+// the table is first used; tests may set it, and Clear() reads it again. A world reset empties Events (not OnlineConfig).
+using System;
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace Tianti
@@ -9,7 +13,7 @@ namespace Tianti
     public static class AppLogger
     {
         /// <summary>The online-config table (key, value) that getOnlineConfig answers from.</summary>
-        public static Dictionary<string, string> OnlineConfig = new Dictionary<string, string>();
+        public static Dictionary<string, string> OnlineConfig = ReadOnlineConfig();
 
         /// <summary>The calls made so far, one line each, e.g. "onBuy itemID=... itemType=removeads ...".</summary>
         public static List<string> Events = new List<string>();
@@ -58,14 +62,20 @@ namespace Tianti
             return defaultValue;
         }
 
-        /// <summary>Empties the table and the records (for host/ and tests between runs).</summary>
+        /// <summary>The service's table again and no records (for tests that set the table).</summary>
         public static void Clear()
         {
-            OnlineConfig.Clear();
+            OnlineConfig = ReadOnlineConfig();
             Events.Clear();
             AppKey = null;
             Channel = null;
             CrashReportEnabled = false;
+        }
+
+        private static Dictionary<string, string> ReadOnlineConfig()
+        {
+            string file = Path.Combine(AppContext.BaseDirectory, "Tianti", "onlineconfig.json");
+            return JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(file));
         }
 
         private static void Record(string line)

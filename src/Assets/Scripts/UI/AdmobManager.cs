@@ -21,6 +21,7 @@ public class AdmobManager : MonoBehaviour
 
     void Start()
     {   
+        RegisterEvents();
         RequestBanner();
         RequestInterstitial();
     }
