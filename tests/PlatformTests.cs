@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Dranovex.CalvoRo;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PlatformTests
@@ -133,6 +135,14 @@ public class PlatformTests
             Assert.NotNull(first);
             Assert.Same(first, second);
             Assert.Single(platform.LoadedImages);
+            // one image asked for two icons in a row shows the second
+            var image = new GameObject("image").AddComponent<RawImage>();
+            string[] icons = { "icon_1001.png", "icon_1002.png" };
+            foreach (string name in icons)
+                CalvoRoHandle.LoadImage(Path.Combine(Path.GetDirectoryName(icon), name), image);
+            play.Wait(0.2f);
+            CalvoRoHandle.LoadImage(Path.Combine(Path.GetDirectoryName(icon), icons[1]), t => second = t);
+            Assert.Same(second, image.texture);
         }
     }
 

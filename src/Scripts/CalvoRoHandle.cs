@@ -70,6 +70,7 @@ namespace Dranovex.CalvoRo
 
         private static Dictionary<string, Texture2D> neverDestroyTextures = new Dictionary<string, Texture2D>();
         private static Dictionary<string, Texture2D> textrues = new Dictionary<string, Texture2D>();
+        private static Dictionary<RawImage, string> imageUrls = new Dictionary<RawImage, string>();
 
         private static void OnError(string errorTag, string errorJson, Action<Error> action)
         {
@@ -1059,9 +1060,10 @@ namespace Dranovex.CalvoRo
         public static void LoadImage(string imageUrl, RawImage image, bool dontDestroy = false, TextureFormat textureFromat = TextureFormat.R16)
         {
             image.texture = Instance.默认图标;
+            imageUrls[image] = imageUrl;
             LoadImage(imageUrl, texture =>
             {
-                if (image.texture == Instance.默认图标)
+                if (image.texture == Instance.默认图标 && imageUrls[image] == imageUrl)
                 {
                     image.texture = texture;
                 }

@@ -71,6 +71,7 @@ namespace Dranovex.CalvoRo
             var action = cbas_bool[frist_cba_key];
             if(action == null)
             {
+                cbas_bool.Remove(frist_cba_key);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
@@ -96,6 +97,7 @@ namespace Dranovex.CalvoRo
             var action = cbas_bool_string[frist_cba_key];
             if(action == null)
             {
+                cbas_bool_string.Remove(frist_cba_key);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
@@ -121,6 +123,7 @@ namespace Dranovex.CalvoRo
             var action = cbas_bool_bool_string[frist_cba_key];
             if(action == null)
             {
+                cbas_bool_bool_string.Remove(frist_cba_key);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
@@ -163,6 +166,7 @@ namespace Dranovex.CalvoRo
             var action = cbas_bool_int_string[frist_cba_key];
             if(action == null)
             {
+                cbas_bool_int_string.Remove(frist_cba_key);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
@@ -194,6 +198,7 @@ namespace Dranovex.CalvoRo
             var action = cbas_bool_string_string[frist_cba_key];
             if(action == null)
             {
+                cbas_bool_string_string.Remove(frist_cba_key);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());

@@ -517,7 +517,7 @@ namespace UnityEngine
         }
     }
 
-    // Local files only: file:// URLs and plain paths load at once; any other scheme or a missing file gives no data.
+    // Local files only: file:// URLs and plain paths load at once; any other scheme or a missing file gives no data and an error.
     public sealed class WWW : CustomYieldInstruction, IDisposable
     {
         readonly byte[] m_Bytes;
@@ -540,10 +540,13 @@ namespace UnityEngine
             if (path == null || !File.Exists(path))
             {
                 m_Bytes = new byte[0];
+                error = "Cannot connect to destination host";
                 return;
             }
             m_Bytes = File.ReadAllBytes(path);
         }
+
+        public string error { get; private set; }
 
         public bool isDone
         {

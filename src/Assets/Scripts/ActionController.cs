@@ -56,6 +56,7 @@ public class ActionController : MonoBehaviour
     public GameObject newSkinLayerSkin;
     public GameObject newSkinLayerPanel;
     public GameObject newSkinLayerLight;
+    Sequence newSkinLayerLightLoop;
     public GameObject getEggLayer_NewSkinBlur;
     public GameObject newSkinShareLayer;
     public GameObject CAADLayer;
@@ -65,6 +66,7 @@ public class ActionController : MonoBehaviour
     public GameObject getRepeatSkinLayerSkin;
     public GameObject getRepeatSkinLayerPanel;
     public GameObject getRepeatSkinLayerLight;
+    Sequence getRepeatSkinLayerLightLoop;
     public GameObject getRepeatSkinLayer_NewSkinBlur;
     public GameObject settingLayer_pushBtn;
     public Text settingLayer_PushMessgae;
@@ -397,6 +399,7 @@ public class ActionController : MonoBehaviour
                 mySequence.Insert(0, newSkinLayerLight.transform.DORotate(new Vector3(0f, 0f, 0f), 0f).SetEase(Ease.Linear));
                 mySequence.Insert(0.01f, newSkinLayerLight.transform.DORotate(new Vector3(0f, 0f, 180f), 4f).SetEase(Ease.Linear));
                 mySequence.SetLoops(-1);
+                newSkinLayerLightLoop = mySequence;
             }));
             SkinManager.Instance.SetNewSkinLayerSkin();
             GameManager.Instance.isPause = true;
@@ -438,12 +441,14 @@ public class ActionController : MonoBehaviour
             mySequence.Insert(0, newSkinLayerLight.transform.DORotate(new Vector3(0f, 0f, 0f), 0f).SetEase(Ease.Linear));
             mySequence.Insert(0.01f, newSkinLayerLight.transform.DORotate(new Vector3(0f, 0f, 180f), 4f).SetEase(Ease.Linear));
             mySequence.SetLoops(-1);
+            newSkinLayerLightLoop = mySequence;
         }));
         SkinManager.Instance.SetNewSkinLayerSkin();
         GameManager.Instance.isPause = true;
     }
     public void NewSkinLayerOutAction()
     {
+        newSkinLayerLightLoop.Kill();
         Sequence NewSkinLayerInActionSequence = DOTween.Sequence();
         NewSkinLayerInActionSequence.Insert(0, newSkinLayerBG.GetComponent<Image>().DOFade(0, 0.15f).SetEase(Ease.Linear).OnComplete(() =>
         {
@@ -522,10 +527,12 @@ public class ActionController : MonoBehaviour
             mySequence.Insert(0, getRepeatSkinLayerLight.transform.DORotate(new Vector3(0f, 0f, 0f), 0f).SetEase(Ease.Linear));
             mySequence.Insert(0.01f, getRepeatSkinLayerLight.transform.DORotate(new Vector3(0f, 0f, 180f), 4f).SetEase(Ease.Linear));
             mySequence.SetLoops(-1);
+            getRepeatSkinLayerLightLoop = mySequence;
         }));
     }
     public void RepeatSkinLayerOutAction()
     {
+        getRepeatSkinLayerLightLoop.Kill();
         Sequence getRepeatSkinLayerSequence = DOTween.Sequence();
         getRepeatSkinLayerSequence.Insert(0, getRepeatSkinLayerBG.GetComponent<Image>().DOFade(0, 0.15f).SetEase(Ease.Linear).OnComplete(() =>
         {

@@ -50,12 +50,12 @@ public class TouchHandle : MonoBehaviour,  IPointerDownHandler, IPointerUpHandle
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        OnTouchDown.Invoke();
+        OnTouchDown?.Invoke();
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        OnTouchUp.Invoke();
+        OnTouchUp?.Invoke();
     }
 
     public void OnPointerExit(PointerEventData eventData)

@@ -560,6 +560,7 @@ public class GameManager : MonoBehaviour
         isEnd = false;
         isAlreadyBuyLife = false;
         isScreenSizeAlreadyChange = false;
+        originalLength = 7;
 
         Camera.main.DOOrthoSize(5, 0);
 
@@ -611,6 +612,7 @@ public class GameManager : MonoBehaviour
         AudioManager.Instance.SoundPlay("Eff_Rev");
         Camera.main.DOOrthoSize(5, 0.3f);
         isScreenSizeAlreadyChange = false;
+        originalLength = 7;
 
         for (int i = 0; i < capsList.Count; i++)
         {

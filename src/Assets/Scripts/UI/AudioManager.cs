@@ -96,6 +96,7 @@ public class AudioManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.3f);
         eff.Stop();
+        Destroy(eff);
     }
 
     AudioClip GetResAudioClip(string aduioname)

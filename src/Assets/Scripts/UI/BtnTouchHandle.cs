@@ -51,13 +51,13 @@ public class BtnTouchHandle : MonoBehaviour,IPointerDownHandler,IPointerUpHandle
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        OnTouchDown();
+        OnTouchDown?.Invoke();
         isDown = true;
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        OnTouchUp();
+        OnTouchUp?.Invoke();
         isDown = false;
     }
 
@@ -70,6 +70,6 @@ public class BtnTouchHandle : MonoBehaviour,IPointerDownHandler,IPointerUpHandle
     public void OnPointerEnter(PointerEventData eventData)
     {
         if (isDown)
-            OnTouchDown();
+            OnTouchDown?.Invoke();
     }
 }

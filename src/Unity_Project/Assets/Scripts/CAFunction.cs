@@ -520,8 +520,13 @@ public class CAFunction : MonoBehaviour {
 		print("test Image Load");
 		WWW www = new WWW (iconUrl);
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error)) {
+			www.Dispose();
+			yield break;
+		}
 
 		Texture2D tex = www.texture;
+		www.Dispose();
 		
 		Sprite sp = Sprite.Create(tex, new Rect(0,0,tex.width,tex.height),new Vector2(0.5f,0.5f));
 		loadImage.sprite = sp;
@@ -677,7 +682,7 @@ public class CAFunction : MonoBehaviour {
 					System.DateTime dt = new System.DateTime (1970, 1, 1);
 					dt = dt.AddSeconds (t.ts).ToLocalTime();
 					print("服务器时间：" + dt.ToString("yyyy-MM-dd HH:mm:ss") + " 传输时延：" + Mathf.RoundToInt((float)(t.delay/1000)));
-					print("当前时间："+t.ts+Mathf.RoundToInt((float)(t.delay/1000)));
+					print("当前时间："+(t.ts+Mathf.RoundToInt((float)(t.delay/1000))));
 					if(PlayerPrefs.HasKey("getNewSkinLeftTime")){
 						if (t.ts+Mathf.RoundToInt((float)(t.delay/1000)) - PlayerPrefs.GetInt("getNewSkinLeftTime") >= GameConfig.Instance.getFreeSkinTimeList[PlayerPrefs.GetInt("getFreeSkinListNum")]*60) {
 							TimeCountManager.Instance.timeCount.text = LanguageTextConfig.Instance.Display_Free;

@@ -80,7 +80,7 @@ public class ResultADPanelConfig: MonoBehaviour{
 						evaluatePanel[libraryNum]+
 						littleMonsterPanel[libraryNum];
 		print(totalRate);
-		int ran = UnityEngine.Random.Range(1,totalRate);
+		int ran = UnityEngine.Random.Range(1,totalRate+1);
 		print(ran);
 		int borderForShakeOneShake = logInPanel[libraryNum]+shakeOneShakePanel[libraryNum];
 		int borderForRecommand = logInPanel[libraryNum]+shakeOneShakePanel[libraryNum]+recommmendPanel[libraryNum];
