@@ -137,11 +137,11 @@ public class PlatformTests
             Assert.Single(platform.LoadedImages);
             // one image asked for two icons in a row shows the second
             var image = new GameObject("image").AddComponent<RawImage>();
-            string[] icons = { "icon_1001.png", "icon_1002.png" };
-            foreach (string name in icons)
-                CalvoRoHandle.LoadImage(Path.Combine(Path.GetDirectoryName(icon), name), image);
+            var icons = new[] { "icon_1001.png", "icon_1002.png" }.Select(name => Path.Combine(Path.GetDirectoryName(icon), name)).ToArray();
+            foreach (string url in icons)
+                CalvoRoHandle.LoadImage(url, image);
             play.Wait(0.2f);
-            CalvoRoHandle.LoadImage(Path.Combine(Path.GetDirectoryName(icon), icons[1]), t => second = t);
+            CalvoRoHandle.LoadImage(icons[1], t => second = t);
             Assert.Same(second, image.texture);
         }
     }
