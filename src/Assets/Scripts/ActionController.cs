@@ -449,13 +449,13 @@ public class ActionController : MonoBehaviour
     public void NewSkinLayerOutAction()
     {
         newSkinLayerLightLoop.Kill();
-        Sequence NewSkinLayerInActionSequence = DOTween.Sequence();
-        NewSkinLayerInActionSequence.Insert(0, newSkinLayerBG.GetComponent<Image>().DOFade(0, 0.15f).SetEase(Ease.Linear).OnComplete(() =>
+        Sequence NewSkinLayerOutActionSequence = DOTween.Sequence();
+        NewSkinLayerOutActionSequence.Insert(0, newSkinLayerBG.GetComponent<Image>().DOFade(0, 0.15f).SetEase(Ease.Linear).OnComplete(() =>
         {
             newSkinLayerBG.SetActive(false);
         }));
         RectTransform newSkinLayerPanelTrans = newSkinLayerPanel.transform as RectTransform;
-        NewSkinLayerInActionSequence.Insert(0, newSkinLayerPanelTrans.DOAnchorPosX(-1000, 0.5f).SetEase(Ease.Linear));
+        NewSkinLayerOutActionSequence.Insert(0, newSkinLayerPanelTrans.DOAnchorPosX(-1000, 0.5f).SetEase(Ease.Linear));
 
         RectTransform newSkinLayerLightTrans = newSkinLayerLight.transform as RectTransform;
         newSkinLayerLightTrans.DOAnchorPosX(-1000, 0.5f).OnComplete(() =>
@@ -633,8 +633,8 @@ public class ActionController : MonoBehaviour
     {
         guideAnimation.SetActive(true);
         guideMessage.text = LanguageTextConfig.Instance.guide_1;
-        RectTransform ArrowTrans = guidePanle.transform as RectTransform;
-        ArrowTrans.DOAnchorPosX(0, 0.5f);
+        RectTransform guidePanleTrans = guidePanle.transform as RectTransform;
+        guidePanleTrans.DOAnchorPosX(0, 0.5f);
         Sequence guideTipsSequence = DOTween.Sequence();
         guideTipsSequence.Insert(0, guideArrow.GetComponent<Image>().DOFade(1f, 0.25f).SetEase(Ease.Linear));
         guideTipsSequence.Insert(0, guideHand.GetComponent<Image>().DOFade(1f, 0.25f).SetEase(Ease.Linear));
@@ -651,8 +651,8 @@ public class ActionController : MonoBehaviour
     Sequence loop;
     public void GuidePanleOutAction()
     {
-        RectTransform ArrowTrans = guidePanle.transform as RectTransform;
-        ArrowTrans.DOAnchorPosX(-1000, 0.5f);
+        RectTransform guidePanleTrans = guidePanle.transform as RectTransform;
+        guidePanleTrans.DOAnchorPosX(-1000, 0.5f);
         Sequence guideTipsSequence = DOTween.Sequence();
         guideTipsSequence.Insert(0, guideArrow.GetComponent<Image>().DOFade(0, 0.25f));
         guideTipsSequence.Insert(0, guideHand.GetComponent<Image>().DOFade(0, 0.25f).OnComplete(()=> 
@@ -670,15 +670,15 @@ public class ActionController : MonoBehaviour
         if (GameManager.Instance.isStart == true && GameManager.Instance.currentLayer == 1 && PlayerPrefs.GetInt("Guide") < 3)
         {
             guideMessage.text = LanguageTextConfig.Instance.guide_2;
-            RectTransform ArrowTrans = guidePanle.transform as RectTransform;
+            RectTransform guidePanleTrans = guidePanle.transform as RectTransform;
             Sequence guideTipsSequence = DOTween.Sequence();
-            guideTipsSequence.Insert(2, ArrowTrans.DOAnchorPosX(0, 0.5f).SetEase(Ease.Linear));
+            guideTipsSequence.Insert(2, guidePanleTrans.DOAnchorPosX(0, 0.5f).SetEase(Ease.Linear));
         }
     }
     public void GuidePart2OutAction()
     {
-        RectTransform ArrowTrans = guidePanle.transform as RectTransform;
-        ArrowTrans.DOAnchorPosX(-1000, 0.5f);
+        RectTransform guidePanleTrans = guidePanle.transform as RectTransform;
+        guidePanleTrans.DOAnchorPosX(-1000, 0.5f);
     }
     public void GetEggLayerMachineInAction()
     {
