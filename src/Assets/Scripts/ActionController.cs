@@ -1389,7 +1389,7 @@ public class ActionController : MonoBehaviour
         }));
         CapHightLightSequence.Insert(0.1f, cap.transform.DOScale(0.4f, 1.0f).SetEase(Ease.Linear).OnComplete(()=> 
         {
-            GameObject energy_HighLight = Instantiate(energyHighLight, new Vector3(cap.transform.position.x, cap.transform.position.y, 0), Quaternion.identity) as GameObject;
+            GameObject energy_HighLight = Instantiate(energyHighLight, new Vector3(cap.transform.position.x, cap.transform.position.y, 0), Quaternion.identity);
             CapHightLightSequence.Insert(1.1f, energy_HighLight.GetComponent<SpriteRenderer>().DOFade(0, 0.25f).SetEase(Ease.Linear).OnComplete(() =>
             {
                 Destroy(energy_HighLight, 1f);
