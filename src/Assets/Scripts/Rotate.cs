@@ -53,14 +53,14 @@ public class Rotate : MonoBehaviour {
 			
 			Vector2 center = new Vector2(Screen.width / 2, Screen.height / 2);
 			
-			Vector2 viterBtnVector = posStart - center;
+			Vector2 downPosVector = posStart - center;
 			Vector2 touchPosVector = posEnd - center;
 			
-			viterBtnVector.Normalize();
+			downPosVector.Normalize();
 			touchPosVector.Normalize();
 			
-			float crossValue = Cross(viterBtnVector, touchPosVector);
-			float dotValue = Vector2.Dot(viterBtnVector, touchPosVector);
+			float crossValue = Cross(downPosVector, touchPosVector);
+			float dotValue = Vector2.Dot(downPosVector, touchPosVector);
 			
 			
 			if (crossValue > 1)
@@ -85,11 +85,11 @@ public class Rotate : MonoBehaviour {
 
 			if (crossValue > 0) 
 			{
-				curClockWiseCorner = -Vector2.Angle(viterBtnVector, touchPosVector);
+				curClockWiseCorner = -Vector2.Angle(downPosVector, touchPosVector);
 			}
 			else if (crossValue < 0)
 			{
-				curClockWiseCorner = Vector2.Angle(viterBtnVector, touchPosVector);
+				curClockWiseCorner = Vector2.Angle(downPosVector, touchPosVector);
 			}
 			else 
 			{
