@@ -81,54 +81,54 @@ public class Rotate : MonoBehaviour {
 				dotValue = -1;
 			}
 
-			float curClockWiseCorner = 0f;
+			float curClockWiseAngle = 0f;
 
 			if (crossValue > 0) 
 			{
-				curClockWiseCorner = -Vector2.Angle(downPosVector, touchPosVector);
+				curClockWiseAngle = -Vector2.Angle(downPosVector, touchPosVector);
 			}
 			else if (crossValue < 0)
 			{
-				curClockWiseCorner = Vector2.Angle(downPosVector, touchPosVector);
+				curClockWiseAngle = Vector2.Angle(downPosVector, touchPosVector);
 			}
 			else 
 			{
 				if (dotValue > 0)
 				{
-					curClockWiseCorner = 0;
+					curClockWiseAngle = 0;
 
 				} else {
 				
-					curClockWiseCorner = Mathf.PI;
+					curClockWiseAngle = Mathf.PI;
 
 				}
 			}
 
-			if (curClockWiseCorner > 0)
+			if (curClockWiseAngle > 0)
 			{
-				curClockWiseCorner = damping * swipeDis;
+				curClockWiseAngle = damping * swipeDis;
 			}
 			else
 			{
-				curClockWiseCorner = -damping * swipeDis;
+				curClockWiseAngle = -damping * swipeDis;
 			}
 
 
-			if (curClockWiseCorner > maxSpeed)
+			if (curClockWiseAngle > maxSpeed)
 			{
-				curClockWiseCorner = maxSpeed;
+				curClockWiseAngle = maxSpeed;
 			}
 
-			if (curClockWiseCorner < -maxSpeed)
+			if (curClockWiseAngle < -maxSpeed)
 			{
-				curClockWiseCorner = -maxSpeed;
+				curClockWiseAngle = -maxSpeed;
 			}
 
-			transform.Rotate(0.0f, 0.0f, -curClockWiseCorner);
+			transform.Rotate(0.0f, 0.0f, -curClockWiseAngle);
 
 			if (PlayerPrefs.GetInt("Guide")==1)
 			{
-				rotateAngleCount += Mathf.Abs(-curClockWiseCorner);
+				rotateAngleCount += Mathf.Abs(-curClockWiseAngle);
 
 				if(rotateAngleCount >= 90)
 				{
