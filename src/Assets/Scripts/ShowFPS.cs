@@ -7,7 +7,7 @@ public class ShowFPS : MonoBehaviour
 	private int i_Frames = 0;
 	private float f_Fps;
 	
-	private GUIStyle ss;
+	private GUIStyle labelStyle;
 
 	void Start() {
 	
@@ -15,14 +15,14 @@ public class ShowFPS : MonoBehaviour
 		f_LastInterval = Time.realtimeSinceStartup;
 		i_Frames = 0;
 
-		ss= new GUIStyle ();
-		ss.fontSize = 30;
-		ss.normal.textColor = Color.red;
+		labelStyle= new GUIStyle ();
+		labelStyle.fontSize = 30;
+		labelStyle.normal.textColor = Color.red;
 	}
 
 	void OnGUI(){
 
-		GUI.Label (new Rect (0, 100, 500, 500), "FPS:" + f_Fps.ToString("f2"), ss);
+		GUI.Label (new Rect (0, 100, 500, 500), "FPS:" + f_Fps.ToString("f2"), labelStyle);
 		
 	}
 
