@@ -142,8 +142,8 @@ public class GameManager : MonoBehaviour
     }
     private void createCaps()
     {
-        int capsNum = UnityEngine.Random.Range(0, 360);
-        float rotateZ = Mathf.Deg2Rad * capsNum;
+        int angle = UnityEngine.Random.Range(0, 360);
+        float rotateZ = Mathf.Deg2Rad * angle;
         if (shouldCreateBomb)
         {
             alreadyCreateBombNumCount++;
@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour
                 alreadyCreateBombNumCount = GameConfig.Instance.createBombNum.Length - 1;
             }
             RectTransform t = GuideCapComing.transform as RectTransform;
-            t.DORotate(new Vector3(0, 0, capsNum), 0);
+            t.DORotate(new Vector3(0, 0, angle), 0);
 
             GameObject bombcap = (GameObject)Instantiate(bomb, new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
             bombcap.GetComponent<BombManager>().Init(rotateZ, GameConfig.Instance.capSpeed[level]);
@@ -176,7 +176,7 @@ public class GameManager : MonoBehaviour
             int propOrNormal = Random.Range(1, 101);
             GuideCapComing.SetActive(true);
             RectTransform t = GuideCapComing.transform as RectTransform;
-            t.DORotate(new Vector3(0, 0, capsNum), 0);
+            t.DORotate(new Vector3(0, 0, angle), 0);
             //触发道具球的概率
             if (propOrNormal <= GameConfig.Instance.propAProportion[level])
             {
@@ -376,12 +376,12 @@ public class GameManager : MonoBehaviour
     {
         CAFunction.Instance.IsShowMailTip();
         CAFunction.Instance.IsShowRankTip();
-        Sequence iq = DOTween.Sequence();
-        iq.Insert(0.35f, Camera.main.DOColor(new Color(1, 0.953f, 0.8745f, 1), 0.25f).SetEase(Ease.Linear));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Insert(0.35f, Camera.main.DOColor(new Color(1, 0.953f, 0.8745f, 1), 0.25f).SetEase(Ease.Linear));
         for (int i = 0; i < 4; i++)
         {
             ChangeCameraSizeRender.SetActive(true);
-            iq.Insert(0.5f, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(1,0.25f).SetEase(Ease.Linear));
+            sequence.Insert(0.5f, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(1,0.25f).SetEase(Ease.Linear));
         }
 
         currentLayer = 1;
@@ -458,12 +458,12 @@ public class GameManager : MonoBehaviour
     {
         CAFunction.Instance.IsShowMailTip();
         CAFunction.Instance.IsShowRankTip();
-        Sequence iq = DOTween.Sequence();
-        iq.Insert(0.35f, Camera.main.DOColor(new Color(1, 0.953f, 0.8745f, 1), 0.25f).SetEase(Ease.Linear));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Insert(0.35f, Camera.main.DOColor(new Color(1, 0.953f, 0.8745f, 1), 0.25f).SetEase(Ease.Linear));
         for (int i = 0; i < 4; i++)
         {
             ChangeCameraSizeRender.SetActive(true);
-            iq.Insert(0.5f, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(1, 0.25f).SetEase(Ease.Linear));
+            sequence.Insert(0.5f, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(1, 0.25f).SetEase(Ease.Linear));
         }
         isScreenSizeAlreadyChange = true;
         ChangeCameraToNormalSize();
@@ -511,8 +511,8 @@ public class GameManager : MonoBehaviour
         touchHandle.SetActive(true);
         centerMagnet.SetActive(true);
         centerMagnetShadow.SetActive(true);
-        iq.Insert(0.35f, centerMagnet.transform.DOScale(0.67f, 0.25f).SetEase(Ease.Linear));
-        iq.Insert(0.35f, centerMagnetShadow.transform.DOScale(1f, 0.25f).SetEase(Ease.Linear));
+        sequence.Insert(0.35f, centerMagnet.transform.DOScale(0.67f, 0.25f).SetEase(Ease.Linear));
+        sequence.Insert(0.35f, centerMagnetShadow.transform.DOScale(1f, 0.25f).SetEase(Ease.Linear));
 
         RecoverProgressBar();
 
@@ -539,12 +539,12 @@ public class GameManager : MonoBehaviour
         CAFunction.Instance.IsShowMailTip();
         CAFunction.Instance.IsShowRankTip();
 
-        Sequence iq = DOTween.Sequence();
-        iq.Insert(0, Camera.main.DOColor(new Color(0.9607843f, 0.43529412f, 0.2901961f, 1f), 0.25f).SetEase(Ease.Linear));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Insert(0, Camera.main.DOColor(new Color(0.9607843f, 0.43529412f, 0.2901961f, 1f), 0.25f).SetEase(Ease.Linear));
         for (int i = 0; i < 4; i++)
         {
             GuideCapComing.SetActive(false);
-            iq.Insert(0, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(0, 0.05f).SetEase(Ease.Linear).OnComplete(()=> 
+            sequence.Insert(0, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(0, 0.05f).SetEase(Ease.Linear).OnComplete(()=> 
             {
                 ChangeCameraSizeRender.SetActive(false);
             }));
@@ -930,12 +930,12 @@ public class GameManager : MonoBehaviour
 
         Camera.main.DOOrthoSize(5, 0f);
 
-        Sequence iq = DOTween.Sequence();
-        iq.Insert(0, Camera.main.DOColor(new Color(0.9607843f, 0.43529412f, 0.2901961f, 1f), 0.25f).SetEase(Ease.Linear));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Insert(0, Camera.main.DOColor(new Color(0.9607843f, 0.43529412f, 0.2901961f, 1f), 0.25f).SetEase(Ease.Linear));
         for (int i = 0; i < 4; i++)
         {
             GuideCapComing.SetActive(false);
-            iq.Insert(0, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(0, 0.05f).SetEase(Ease.Linear).OnComplete(() =>
+            sequence.Insert(0, ChangeCameraSizeRenderCircle[i].GetComponent<Image>().DOFade(0, 0.05f).SetEase(Ease.Linear).OnComplete(() =>
             {
                 ChangeCameraSizeRender.SetActive(false);
             }));
