@@ -101,8 +101,8 @@ public class BombManager : MonoBehaviour
             }
         }
         //枝检测
-        int temp = 0;
-        temp = GameManager.Instance.capsList.Count;
+        int dropNum = 0;
+        dropNum = GameManager.Instance.capsList.Count;
 
         for (int i = GameManager.Instance.rootCapsList.Count - 1; i >= 0; i--)
         {
@@ -168,13 +168,13 @@ public class BombManager : MonoBehaviour
             }
         }
 
-        temp -= GameManager.Instance.capsList.Count;
-        GameManager.Instance.dropCapCount += temp;
+        dropNum -= GameManager.Instance.capsList.Count;
+        GameManager.Instance.dropCapCount += dropNum;
 
-        GameManager.Instance.bombCapDropNum += temp;
+        GameManager.Instance.bombCapDropNum += dropNum;
         GameManager.Instance.SetBombText();
-        CAFunction.Instance.TriggerScoreChange(GameManager.Instance.score, GameManager.Instance.score+3*temp);
-        GameManager.Instance.score = GameManager.Instance.score + 3 * temp;
+        CAFunction.Instance.TriggerScoreChange(GameManager.Instance.score, GameManager.Instance.score+3*dropNum);
+        GameManager.Instance.score = GameManager.Instance.score + 3 * dropNum;
         GameManager.Instance.SetScoreText();
 
         int outSide = 0;
@@ -218,10 +218,10 @@ public class BombManager : MonoBehaviour
 
     void SafeCapsRecursive(GameObject cap)
     {
-        int temp = GameManager.Instance.capsList.Count;
+        int capsCount = GameManager.Instance.capsList.Count;
         int num = 0;
         bool isBreak = false;
-        for (int i = 0; i < temp; i++)
+        for (int i = 0; i < capsCount; i++)
         {
             //距离判断
             float dis = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
@@ -252,10 +252,10 @@ public class BombManager : MonoBehaviour
 
     void CapDropRecursive(GameObject cap)
     {
-        int temp = GameManager.Instance.capsList.Count;
+        int capsCount = GameManager.Instance.capsList.Count;
         int num = 0;
         bool isBreak = false;
-        for (int i = 0; i < temp; i++)
+        for (int i = 0; i < capsCount; i++)
         {
             //距离判断
             float dis = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
