@@ -427,9 +427,9 @@ public class CapsManager : MonoBehaviour
         for (int i = 0; i < capsCount; i++)
         {
 
-            float value = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
+            float distance = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
             
-            if (value < 0.64f)
+            if (distance < 0.64f)
             {                
                 if (cap.tag == GameManager.Instance.capsList[i].tag || GameManager.Instance.capsList[i].tag == "CapCommon" || cap.tag == "CapCommon")
                 {
@@ -527,9 +527,9 @@ public class CapsManager : MonoBehaviour
         for (int i = 0; i < capsCount; i++)
         {
 
-            float value = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
+            float distance = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
           
-            if (value <= 0.6f)
+            if (distance <= 0.6f)
             {
 
             
@@ -568,9 +568,9 @@ public class CapsManager : MonoBehaviour
         for (int i = 0; i < capsCount; i++)
         {
 
-            float value = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
+            float distance = Vector2.Distance(cap.transform.position, GameManager.Instance.capsList[i].transform.position);
 
-            if (value <= 0.7f)
+            if (distance <= 0.7f)
             {
 
 
