@@ -63,20 +63,20 @@ namespace Dranovex.CalvoRo
         void Receiver_bool(string jsonMessage)
         {
             JsonObject jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonMessage);
-            int frist_cba_key = int.Parse(jsonObj["cba_key"].ToString());
-            if(!cbas_bool.ContainsKey(frist_cba_key))
+            int callbackKey = int.Parse(jsonObj["cba_key"].ToString());
+            if(!cbas_bool.ContainsKey(callbackKey))
             {
                 return;
             }
-            var action = cbas_bool[frist_cba_key];
+            var action = cbas_bool[callbackKey];
             if(action == null)
             {
-                cbas_bool.Remove(frist_cba_key);
+                cbas_bool.Remove(callbackKey);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
             action(result);
-            cbas_bool.Remove(frist_cba_key);
+            cbas_bool.Remove(callbackKey);
         }
 
 
@@ -89,21 +89,21 @@ namespace Dranovex.CalvoRo
         void Receiver_bool_string(string jsonMessage)
         {
             JsonObject jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonMessage);
-            int frist_cba_key = int.Parse(jsonObj["cba_key"].ToString());
-            if(!cbas_bool_string.ContainsKey(frist_cba_key))
+            int callbackKey = int.Parse(jsonObj["cba_key"].ToString());
+            if(!cbas_bool_string.ContainsKey(callbackKey))
             {
                 return;
             }
-            var action = cbas_bool_string[frist_cba_key];
+            var action = cbas_bool_string[callbackKey];
             if(action == null)
             {
-                cbas_bool_string.Remove(frist_cba_key);
+                cbas_bool_string.Remove(callbackKey);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
             string json = jsonObj["json"].ToString();
             action(result, json);
-            cbas_bool_string.Remove(frist_cba_key);
+            cbas_bool_string.Remove(callbackKey);
         }
 
         static int Add_bool_bool_string(System.Action<bool, bool, string> action)
@@ -115,15 +115,15 @@ namespace Dranovex.CalvoRo
         void Receiver_bool_bool_string(string jsonMessage, string keyword)
         {
             JsonObject jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonMessage);
-            int frist_cba_key = int.Parse(jsonObj["cba_key"].ToString());
-            if(!cbas_bool_bool_string.ContainsKey(frist_cba_key))
+            int callbackKey = int.Parse(jsonObj["cba_key"].ToString());
+            if(!cbas_bool_bool_string.ContainsKey(callbackKey))
             {
                 return;
             }
-            var action = cbas_bool_bool_string[frist_cba_key];
+            var action = cbas_bool_bool_string[callbackKey];
             if(action == null)
             {
-                cbas_bool_bool_string.Remove(frist_cba_key);
+                cbas_bool_bool_string.Remove(callbackKey);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
@@ -134,7 +134,7 @@ namespace Dranovex.CalvoRo
             }
             string json = jsonObj["json"].ToString();
             action(result, isExistOrRank, json);
-            cbas_bool_bool_string.Remove(frist_cba_key);
+            cbas_bool_bool_string.Remove(callbackKey);
         }
 
 
@@ -158,15 +158,15 @@ namespace Dranovex.CalvoRo
         void Receiver_bool_int_string(string jsonMessage)
         {
             JsonObject jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonMessage);
-            int frist_cba_key = int.Parse(jsonObj["cba_key"].ToString());
-            if(!cbas_bool_int_string.ContainsKey(frist_cba_key))
+            int callbackKey = int.Parse(jsonObj["cba_key"].ToString());
+            if(!cbas_bool_int_string.ContainsKey(callbackKey))
             {
                 return;
             }
-            var action = cbas_bool_int_string[frist_cba_key];
+            var action = cbas_bool_int_string[callbackKey];
             if(action == null)
             {
-                cbas_bool_int_string.Remove(frist_cba_key);
+                cbas_bool_int_string.Remove(callbackKey);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
@@ -177,7 +177,7 @@ namespace Dranovex.CalvoRo
             }
             string json = jsonObj["json"].ToString();
             action(result, category, json);
-            cbas_bool_int_string.Remove(frist_cba_key);
+            cbas_bool_int_string.Remove(callbackKey);
         }
 
 
@@ -190,22 +190,22 @@ namespace Dranovex.CalvoRo
         void Receiver_bool_string_string(string jsonMessage)
         {
             JsonObject jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jsonMessage);
-            int frist_cba_key = int.Parse(jsonObj["cba_key"].ToString());
-            if(!cbas_bool_string_string.ContainsKey(frist_cba_key))
+            int callbackKey = int.Parse(jsonObj["cba_key"].ToString());
+            if(!cbas_bool_string_string.ContainsKey(callbackKey))
             {
                 return;
             }
-            var action = cbas_bool_string_string[frist_cba_key];
+            var action = cbas_bool_string_string[callbackKey];
             if(action == null)
             {
-                cbas_bool_string_string.Remove(frist_cba_key);
+                cbas_bool_string_string.Remove(callbackKey);
                 return;
             }
             bool result = bool.Parse(jsonObj["result"].ToString());
             string json = jsonObj["json"].ToString();
             string url = jsonObj["url"].ToString();
             action(result, json, url);
-            cbas_bool_string_string.Remove(frist_cba_key);
+            cbas_bool_string_string.Remove(callbackKey);
         }
 
 
