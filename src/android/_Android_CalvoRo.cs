@@ -362,8 +362,8 @@ namespace Dranovex.CalvoRo
 
         void CB_UserStateChange(string message)
         {
-            int msg = int.Parse(message);
-            switch (msg)
+            int state = int.Parse(message);
+            switch (state)
             {
                 case 0:
                     if (cba_UserRegister != null)
