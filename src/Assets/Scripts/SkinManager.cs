@@ -196,17 +196,17 @@ public class SkinManager : MonoBehaviour {
     {
         print("deltaPos" + deltaPos);
         Inertia = true;
-        float ssss = 0f;
+        float duration = 0f;
         if (Mathf.Abs(deltaPos) > 10)
         {
-            ssss = 0.5f;
+            duration = 0.5f;
         }
         float targetPOS = selectSkinWidget.transform.localPosition.x + deltaPos / 10 * 84;
         if (targetPOS >= 0 || targetPOS <= -8316f)
         {
             targetPOS = selectSkinWidget.transform.localPosition.x + deltaPos / 50 * 84;
         }
-        InertiaDo = selectSkinWidget.transform.DOLocalMoveX(targetPOS, ssss).
+        InertiaDo = selectSkinWidget.transform.DOLocalMoveX(targetPOS, duration).
             OnComplete(() => {
                 Inertia = false;
                 int currentIndex = Mathf.RoundToInt(Mathf.Abs(selectSkinWidget.transform.localPosition.x) / 84);
