@@ -86,11 +86,11 @@ public class CAFunction : MonoBehaviour {
 						SkinManager.Instance.skinDes.text = SkinConfig.Instance.skinDes[SkinManager.Instance.currentSkinNum];
                         print("监听用户状态：登录");
 
-						UserDetailInfo temp = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
+						UserDetailInfo userDetail = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
 						if(CalvoRo.IsRankingOpened()){
-							if(PlayerPrefs.HasKey("is"+temp.uid+"OpenRank")){
+							if(PlayerPrefs.HasKey("is"+userDetail.uid+"OpenRank")){
 							}else{
-								PlayerPrefs.SetInt("is"+temp.uid+"OpenRank",1);
+								PlayerPrefs.SetInt("is"+userDetail.uid+"OpenRank",1);
 							}
 						}else{
 							
@@ -119,12 +119,12 @@ public class CAFunction : MonoBehaviour {
 						SkinManager.Instance.skinDes.text = SkinConfig.Instance.skinDes[SkinManager.Instance.currentSkinNum];
                         print("监听用户状态：注册");
 
-						UserDetailInfo temp = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
+						UserDetailInfo userDetail = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
 						if(CalvoRo.IsRankingOpened()){
-							if(PlayerPrefs.HasKey("is"+temp.uid+"OpenRank")){
+							if(PlayerPrefs.HasKey("is"+userDetail.uid+"OpenRank")){
 
 							}else{
-								PlayerPrefs.SetInt("is"+temp.uid+"OpenRank",1);
+								PlayerPrefs.SetInt("is"+userDetail.uid+"OpenRank",1);
 							}
 						}else{
 
@@ -149,12 +149,12 @@ public class CAFunction : MonoBehaviour {
 					},
                     delegate {
 						ShowBtnsManager.Instance.UpdateShowBtnsPos();
-						UserDetailInfo temp = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
+						UserDetailInfo userDetail = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
 						if(CalvoRo.IsRankingOpened()){
-							if(PlayerPrefs.HasKey("is"+temp.uid+"OpenRank")){
+							if(PlayerPrefs.HasKey("is"+userDetail.uid+"OpenRank")){
 
 							}else{
-								PlayerPrefs.SetInt("is"+temp.uid+"OpenRank",1);
+								PlayerPrefs.SetInt("is"+userDetail.uid+"OpenRank",1);
 							}
 						}else{
 
@@ -838,12 +838,12 @@ public class CAFunction : MonoBehaviour {
 
 	public void ShouldShowOpenRankPanel(){
 		if (GameManager.Instance.isEnd && GameManager.Instance.currentLayer == 1) {
-			UserDetailInfo temp = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
+			UserDetailInfo userDetail = UserDetailInfo.JsonToObject(CalvoRo.GetMyUserDetailInfo());
 			if (CalvoRo.IsRankingOpened ()) {
-				if (PlayerPrefs.HasKey ("is" + temp.uid + "OpenRank")) {
+				if (PlayerPrefs.HasKey ("is" + userDetail.uid + "OpenRank")) {
 			
 				} else {
-					PlayerPrefs.SetInt ("is" + temp.uid + "OpenRank", 1);
+					PlayerPrefs.SetInt ("is" + userDetail.uid + "OpenRank", 1);
 					ActionController.Instance.RankOpenLayerInAction ();
 				}
 			} else {
