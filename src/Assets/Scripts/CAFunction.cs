@@ -638,7 +638,7 @@ public class CAFunction : MonoBehaviour {
 	public void InvokeShare(){
 		string path = CalvoRo.GetWriteFilePath() + "/Share";
 		StartCoroutine (
-			CaptureScret (
+			CaptureScreen (
 				        new Rect(Screen.width/2-256*(Screen.height/(float)1136),Screen.height/2-256*(Screen.height/(float)1136),512*(Screen.height/(float)1136),512*(Screen.height/(float)1136)),
 						path,
 						"share.png", 
@@ -658,7 +658,7 @@ public class CAFunction : MonoBehaviour {
 			    );
 	}
 
-	IEnumerator CaptureScret(Rect rect, string path, string name, System.Action<string> action)
+	IEnumerator CaptureScreen(Rect rect, string path, string name, System.Action<string> action)
 	{
 		yield return new WaitForEndOfFrame();
 		Texture2D screenShot = Tools.CaptureScreenshot(rect);
