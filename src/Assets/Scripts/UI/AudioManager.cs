@@ -83,12 +83,11 @@ public class AudioManager : MonoBehaviour
         if (PlayerPrefs.GetInt("musicState") == 1)
         {
             AudioSource source = this.gameObject.AddComponent<AudioSource>();
-            AudioSource eff = source;
             AudioClip clip = GetResAudioClip(audioname);
             source.clip = clip;
             source.Play();
             source.loop = true;
-            StartCoroutine(StopPlayScoreEffect(eff));
+            StartCoroutine(StopPlayScoreEffect(source));
         }
     }
 
