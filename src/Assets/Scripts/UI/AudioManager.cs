@@ -69,12 +69,12 @@ public class AudioManager : MonoBehaviour
         if (PlayerPrefs.GetInt("musicState") == 1)
         {
             AudioSource source;
-            GameObject m_AudioChild = new GameObject("Audio:" + audioname);
-            source = m_AudioChild.AddComponent<AudioSource>();
+            GameObject audioChild = new GameObject("Audio:" + audioname);
+            source = audioChild.AddComponent<AudioSource>();
             AudioClip clip = GetResAudioClip(audioname);
             source.clip = clip;
             source.Play();
-            GameObject.DestroyObject(m_AudioChild, clip.length);
+            GameObject.DestroyObject(audioChild, clip.length);
         }
     }
 
