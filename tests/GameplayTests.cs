@@ -22,7 +22,7 @@ public class GameplayTests
     static CapsManager Cap(int kind, float x, float y, float? angle = null, float speed = 0.05f)
     {
         var game = GameManager.Instance;
-        var cap = (GameObject)Object.Instantiate(game.capsArray[kind], new Vector3(x, y, 0), Quaternion.identity);
+        var cap = Object.Instantiate(game.capsArray[kind], new Vector3(x, y, 0), Quaternion.identity);
         game.capsList.Add(cap);
         var manager = cap.GetComponent<CapsManager>();
         manager.Init(game.capsList.Count, angle ?? Mathf.Atan2(y, x), speed, false);

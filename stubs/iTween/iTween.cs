@@ -28,7 +28,7 @@ public class iTween
         Tweener tween = Tweener.Make(target, Convert.ToSingle(args["time"]), () => from = t.localScale, p =>
             t.localScale = p >= 1f ? to : new Vector3(from.x + (to.x - from.x) * p, from.y + (to.y - from.y) * p, from.z + (to.z - from.z) * p));
         tween.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
-        tween.ease = args["easeType"] is EaseType ease && ease == EaseType.easeInOutExpo ? (Func<float, float>)InOutExpo : TweenMath.Linear;
+        tween.ease = args["easeType"] is EaseType ease && ease == EaseType.easeInOutExpo ? InOutExpo : TweenMath.Linear;
         if (args["loopType"] is LoopType loop && loop == LoopType.pingPong)
         {
             tween.SetLoops(-1, DG.Tweening.LoopType.Yoyo);
