@@ -726,8 +726,7 @@ namespace UnityEngine
                 if (!mb.started && Runs(mb))
                 {
                     mb.started = true;
-                    object r = CallByName(mb, "Start");
-                    IEnumerator e = r as IEnumerator;
+                    IEnumerator e = CallByName(mb, "Start") as IEnumerator;
                     if (e != null && !mb.destroyed && mb.gameObject.live)
                     {
                         StartCoroutine(mb, e);
