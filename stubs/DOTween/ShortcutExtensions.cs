@@ -56,8 +56,8 @@ namespace DG.Tweening
                 from = target.localPosition;
                 int n = Math.Max(1, vibrato);
                 points = new Vector3[n + 2];
-                points[0] = new Vector3(0f, 0f, 0f);
-                points[n + 1] = new Vector3(0f, 0f, 0f);
+                points[0] = Vector3.zero;
+                points[n + 1] = Vector3.zero;
                 double angle = TweenRunner.random.NextDouble() * 360.0;
                 for (int i = 1; i <= n; i++)
                 {
