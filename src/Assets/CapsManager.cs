@@ -361,11 +361,11 @@ public class CapsManager : MonoBehaviour
                     dropCaps[i].transform.SetParent(null);
 
                     /**********添加高亮动画效果*********/
-                    GameObject high = Instantiate(capHighLight, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity) as GameObject;
+                    GameObject high = Instantiate(capHighLight, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity);
                     ActionController.Instance.CapHighLightActionSequence(high);
 
                     /**********添加瓶盖能量进度动画效果*********/
-                    GameObject capEffect = Instantiate(capEnergy, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity) as GameObject;
+                    GameObject capEffect = Instantiate(capEnergy, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity);
                     print("GameManager.Instance.bombCapDropNum" +
                         GameManager.Instance.bombCapDropNum +
                         "reallyShouldDropCapsCount" +

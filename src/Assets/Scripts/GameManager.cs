@@ -154,7 +154,7 @@ public class GameManager : MonoBehaviour
             RectTransform t = GuideCapComing.transform as RectTransform;
             t.DORotate(new Vector3(0, 0, angle), 0);
 
-            GameObject bombcap = (GameObject)Instantiate(bomb, new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
+            GameObject bombcap = Instantiate(bomb, new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
             bombcap.GetComponent<BombManager>().Init(rotateZ, GameConfig.Instance.capSpeed[level]);
             boomList.Add(bombcap);
             shouldCreateBomb = false;
@@ -180,13 +180,13 @@ public class GameManager : MonoBehaviour
             //触发道具球的概率
             if (propOrNormal <= GameConfig.Instance.propAProportion[level])
             {
-                GameObject propACap = (GameObject)Instantiate(capsArray[5], new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
+                GameObject propACap = Instantiate(capsArray[5], new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
                 capsList.Add(propACap);
                 propACap.GetComponent<CapsManager>().Init(capsList.Count, rotateZ, GameConfig.Instance.capSpeed[level],false);
             }
             else if (propOrNormal > GameConfig.Instance.propAProportion[level] && propOrNormal <= GameConfig.Instance.propAProportion[level] + GameConfig.Instance.propBProportion[level])
             {
-                GameObject propBCap = (GameObject)Instantiate(capsArray[6], new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
+                GameObject propBCap = Instantiate(capsArray[6], new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
                 capsList.Add(propBCap);
                 propBCap.GetComponent<CapsManager>().Init(capsList.Count, rotateZ, GameConfig.Instance.capSpeed[level],false);
             }
@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
                 if (capsGroup <= GameConfig.Instance.oneCapProportion[level])
                 {
                     int capsType = Random.Range(0, capsArray.Length - 2);
-                    GameObject newCap = (GameObject)Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
+                    GameObject newCap = Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ), originalLength * Mathf.Sin(rotateZ), 0), Quaternion.identity);
                     capsList.Add(newCap);
                     newCap.GetComponent<CapsManager>().Init(capsList.Count, rotateZ, GameConfig.Instance.capSpeed[level],false);
                 }
@@ -209,7 +209,7 @@ public class GameManager : MonoBehaviour
                     for (int i = 0; i < ShapeConfig.Instance.doubleCapsList[capsGroupShapeIndex].Count; i++)
                     {
                         int capsType = Random.Range(0, capsArray.Length - 2);
-                        GameObject newCap = (GameObject)Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ) + 0.55f * ShapeConfig.Instance.doubleCapsList[capsGroupShapeIndex][i].x, originalLength * Mathf.Sin(rotateZ) + 0.55f * ShapeConfig.Instance.doubleCapsList[capsGroupShapeIndex][i].y, 0), Quaternion.identity);
+                        GameObject newCap = Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ) + 0.55f * ShapeConfig.Instance.doubleCapsList[capsGroupShapeIndex][i].x, originalLength * Mathf.Sin(rotateZ) + 0.55f * ShapeConfig.Instance.doubleCapsList[capsGroupShapeIndex][i].y, 0), Quaternion.identity);
                         capsList.Add(newCap);
                         specialShapeList.Add(newCap);
                         newCap.GetComponent<CapsManager>().Init(capsList.Count, rotateZ, GameConfig.Instance.capSpeed[level],true);
@@ -222,7 +222,7 @@ public class GameManager : MonoBehaviour
                     for (int i = 0; i < ShapeConfig.Instance.threeCapsList[capsGroupShapeIndex].Count; i++)
                     {
                         int capsType = Random.Range(0, capsArray.Length - 2);
-                        GameObject newCap = (GameObject)Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ) + 0.55f * ShapeConfig.Instance.threeCapsList[capsGroupShapeIndex][i].x, originalLength * Mathf.Sin(rotateZ) + 0.55f * ShapeConfig.Instance.threeCapsList[capsGroupShapeIndex][i].y, 0), Quaternion.identity);
+                        GameObject newCap = Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ) + 0.55f * ShapeConfig.Instance.threeCapsList[capsGroupShapeIndex][i].x, originalLength * Mathf.Sin(rotateZ) + 0.55f * ShapeConfig.Instance.threeCapsList[capsGroupShapeIndex][i].y, 0), Quaternion.identity);
                         capsList.Add(newCap);
                         specialShapeList.Add(newCap);
                         newCap.GetComponent<CapsManager>().Init(capsList.Count, rotateZ, GameConfig.Instance.capSpeed[level], true);
@@ -235,7 +235,7 @@ public class GameManager : MonoBehaviour
                     for (int i = 0; i < ShapeConfig.Instance.fourCapsList[capsGroupShapeIndex].Count; i++)
                     {
                         int capsType = Random.Range(0, capsArray.Length - 2);
-                        GameObject newCap = (GameObject)Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ) + 0.55f * ShapeConfig.Instance.fourCapsList[capsGroupShapeIndex][i].x, originalLength * Mathf.Sin(rotateZ) + 0.55f * ShapeConfig.Instance.fourCapsList[capsGroupShapeIndex][i].y, 0), Quaternion.identity);
+                        GameObject newCap = Instantiate(capsArray[capsType], new Vector3(originalLength * Mathf.Cos(rotateZ) + 0.55f * ShapeConfig.Instance.fourCapsList[capsGroupShapeIndex][i].x, originalLength * Mathf.Sin(rotateZ) + 0.55f * ShapeConfig.Instance.fourCapsList[capsGroupShapeIndex][i].y, 0), Quaternion.identity);
                         capsList.Add(newCap);
                         specialShapeList.Add(newCap);
                         newCap.GetComponent<CapsManager>().Init(capsList.Count, rotateZ, GameConfig.Instance.capSpeed[level], true);

@@ -190,9 +190,9 @@ public class BombManager : MonoBehaviour
             if (dropCaps[i].GetComponent<CapsManager>().isErase)
             {
                 dropCaps[i].transform.SetParent(null);
-                GameObject l_HighLight = Instantiate(capHighLight, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity) as GameObject;
+                GameObject l_HighLight = Instantiate(capHighLight, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity);
                 ActionController.Instance.CapHighLightActionSequence(l_HighLight);
-                GameObject l_CapEnergy = Instantiate(capEnergy, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity) as GameObject;
+                GameObject l_CapEnergy = Instantiate(capEnergy, new Vector3(dropCaps[i].transform.position.x, dropCaps[i].transform.position.y, 0), Quaternion.identity);
                 ActionController.Instance.CapEnergyActionSequence(l_CapEnergy, (GameManager.Instance.bombCapDropNum-outSide+ energyIndex),i);
                 energyIndex++;
                 dropCaps[i].GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-10, 11), -60));
